@@ -1,0 +1,59 @@
+using System;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+using VALNEVIK.Brivodex.RF.API.Core.Views;
+
+namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
+{
+    public static class RFImageSourceUtils
+    {
+        
+        /// <summary>
+        /// The name is appended to the resource image folder, so it must be a file name or subpath
+        /// within that folder.
+        /// </summary>
+        public static ImageSource GetImageSource(this string imageFileNameInRFResources)
+        {
+            BitmapImage image = new BitmapImage();
+            image.BeginInit();
+
+            image.UriSource = new Uri("pack://application:,,,/Brivodex.RF.Resources;component/Images/" + imageFileNameInRFResources, UriKind.RelativeOrAbsolute);
+
+            image.EndInit();
+            return image;
+        }
+    }
+
+    /// <summary>
+    /// Image lookup for the form control print options.
+    /// </summary>
+    public static class FormControlUtil
+    {
+        public static ImageSource GetImage( FormControlPrintOption printOption)
+        {
+            BitmapImage image = new BitmapImage();
+            image.BeginInit();
+
+            // Print options other than FirstPage and LastPage leave UriSource unset, and EndInit
+            // then runs on an image with no source.
+            switch (printOption)
+            {
+                case FormControlPrintOption.FirstPage:
+                    image.UriSource = new Uri("pack://application:,,,/Brivodex.RF.Resources;component/Images/Hux16_FieldsFirstPage.png", UriKind.RelativeOrAbsolute);
+                    break;
+
+                case FormControlPrintOption.LastPage:
+                    image.UriSource = new Uri("pack://application:,,,/Brivodex.RF.Resources;component/Images/Hux16_FieldsLastPage.png", UriKind.RelativeOrAbsolute);
+                    break;
+
+                default:
+                    break;
+            }
+
+
+
+            image.EndInit();
+            return image;
+        }
+    }
+}

@@ -1,0 +1,86 @@
+using System.Linq;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+
+using VALNEVIK.Brivodex.RF.API.Core.Presentation.Components;
+
+namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
+{
+    /// <summary>
+    /// Interaction logic for RFContextMenu.xaml
+    /// </summary>
+    public partial class RFContextMenu
+    {
+        private IEnumerable<MenuItem> _itemsToMerge;
+
+        public FrameworkElement OwnerElement { get; set; }
+
+        public RFContextMenu()
+        {
+            InitializeComponent();
+
+            DataContextChanged += OnDataContextChanged;
+
+            // Provider items are merged when the menu opens and removed when it closes, so each
+            // opening shows the focused control's current items.
+            Opened += RFContextMenuOpened;
+            Closed += RFContextMenuClosed;
+        }
+
+        private void RFContextMenuClosed(object sender, RoutedEventArgs e)
+        {
+            RemoveNonStanderdItems();
+        }
+
+        private void RFContextMenuOpened(object sender, RoutedEventArgs e)
+        {
+
+            // Clears the items from an earlier opening first, in case Closed did not run.
+            RemoveNonStanderdItems();
+
+            var contextMenuPovider = PlacementTarget as IRFContextMenuProvider;
+
+            if (contextMenuPovider == null || !contextMenuPovider.HasContextMenuItems) return;
+
+            _itemsToMerge = contextMenuPovider.ContextMenuItems;
+            
+            // Skips items already present, so an item is never added twice.
+            var newItems = from menuItem in _itemsToMerge
+                           where !Items.Contains(menuItem)
+                           select menuItem;
+            foreach (var newItem in newItems)
+            {
+                Items.Add(newItem);
+            }
+
+        }
+
+        private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            // Edit commands are bound only when the DataContext is this view model; any other
+            // context leaves the old commands in place.
+            var viewModel = DataContext as Brivodex.RF.Core.Presentation.ViewModels.RFRibbonWindowViewModel;
+
+            if (viewModel == null) return;
+
+            mnuCut.Command = viewModel.CutCommand;
+            mnuCopy.Command = viewModel.CopyCommand;
+            mnuPaste.Command = viewModel.PasteCommand;
+            mnuDelete.Command = viewModel.DeleteCommand;
+        }
+
+        /// <summary>
+        /// Removes only merged items; the four standard items always stay.
+        /// </summary>
+        private void RemoveNonStanderdItems()
+        {
+
+            if (_itemsToMerge == null || !_itemsToMerge.Any()) return;
+            foreach (var item in _itemsToMerge)
+            {
+                Items.Remove(item);
+            }
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+
+namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls{
+
+    /// <summary>
+    /// List view that can turn its grid view columns into a flow document table.
+    /// </summary>
+    public class RFListView: ListView
+    {
+        private GridView GView
+        {
+            get 
+            { 
+                return View as GridView; 
+            }
+        }
+
+        /// <summary>
+        /// Requires View to be a GridView; any other view leaves GView null and the column loop
+        /// throws. Header text comes from Header.ToString(), so a null header also throws.
+        /// </summary>
+        public void GenerateTable()
+        {
+            Table tbl = new Table();
+            TableRowGroup ds = new TableRowGroup();
+            tbl.RowGroups.Add(ds);
+            TableRow tblheaderrow = new TableRow();
+            ds.Rows.Add(tblheaderrow);
+            foreach (GridViewColumn item in GView.Columns)
+            {
+                TableColumn ds2 = new TableColumn();
+                ds2.Width = new GridLength(item.Width);
+                TableCell cls = new TableCell(new System.Windows.Documents.Paragraph(new Run(item.Header.ToString())));
+                tblheaderrow.Cells.Add(cls);
+            }
+            foreach (var item in Items)
+            {
+
+            }
+        }
+    }
+}

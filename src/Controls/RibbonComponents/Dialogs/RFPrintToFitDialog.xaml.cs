@@ -1,0 +1,42 @@
+using VALNEVIK.Brivodex.RF.API.Core.Services;
+using VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Base;
+using System.Windows;
+
+namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialogs
+{
+    public partial class RFPrintToFitDialog : RFRibbonDialogWindow
+    {
+        /// <summary>
+        /// The parameterless constructor passes a null command service to the base constructor.
+        /// </summary>
+        public RFPrintToFitDialog()
+            : this(null)
+        {
+        }
+
+        public RFPrintToFitDialog(IRFCommandService cmdService)
+            : base(cmdService)
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The OK, Cancel and option handlers are empty, so OK and Cancel rely only on IsDefault
+        /// and IsCancel in the XAML.
+        /// </summary>
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void btnOK_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void optPrintToFit_Checked(object sender, RoutedEventArgs e)
+        {
+
+        }
+    }
+}

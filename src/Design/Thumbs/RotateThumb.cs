@@ -1,0 +1,321 @@
+#region
+
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Media;
+using VALNEVIK.Brivodex.RF.API.Core.Exceptions;
+using VALNEVIK.Brivodex.RF.API.Core.Presentation.Components;
+using VALNEVIK.Brivodex.RF.API.Core.Services;
+using VALNEVIK.Brivodex.RF.API.FormTemplates.Views;
+using VALNEVIK.Brivodex.RF.API.Undo;
+using VALNEVIK.Brivodex.RF.Core.Presentation.Utils;
+
+#endregion (Using)
+
+namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
+    {
+    /// <summary>
+    /// Rotation handle. A mouse drag sets each angle to the angle it had at drag start plus the
+    /// swept angle. Alt+Left/Right turns by 5° steps.
+    /// </summary>
+    public class RotateThumb : Thumb
+        {
+        private RotateTransform _rotateTransform;
+        private Vector _startVector;
+        private Point _centerPoint;
+        private RFDesignerCanvas _canvas;
+        private double _localInitAngle;
+        private RFDesignerCanvas _parentCanvas;
+
+        private FrameworkElement DesignerItem { get;
+                                                set; }
+
+        /// <summary>
+        /// Angle of each selected element at the start of the gesture. Mouse rotation is measured
+        /// from these values, and the undo steps restore them.
+        /// </summary>
+        private readonly Dictionary<FrameworkElement,double> _initialAngleInfo = new Dictionary<FrameworkElement, double>(); 
+
+
+        public RotateThumb()
+            {
+            Loaded += RotateThumbLoaded;
+            DragDelta += RotateThumbDragDelta;
+            DragStarted += RotateThumbDragStarted;
+            DragCompleted += RotateThumbDragCompleted;
+            }
+
+        #region Rotate Thumb Loaded
+
+        private void RotateThumbLoaded(object sender, RoutedEventArgs e)
+        {
+            Window window = Window.GetWindow(this);
+            if (window == null)
+            {
+                return;
+            }
+
+            window.RemoveHandler(UIElement.PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown));
+            window.AddHandler(UIElement.PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown), true);
+
+        }
+
+        #endregion
+
+        #region OnWindowPreviewKeyDown
+        private bool IsValidControlSource(DependencyObject source)
+        {
+            if (source == null)
+            {
+                return false;
+            }
+            var designControl = DataContext as FrameworkElement;
+            return designControl != null && designControl.IsDescendantOf(source);
+        }
+
+        /// <summary>
+        /// Occurs just before KeyDown event
+        /// </summary>
+        /// <param name="sender">RotateThumb</param>
+        /// <param name="e">KeyEventArgs</param>
+        protected void OnWindowPreviewKeyDown(object sender, KeyEventArgs e)
+        {
+
+            if (!IsValidControlSource(e.Source as FrameworkElement))
+            {
+                return;
+            }
+            // With Alt held, an arrow key arrives as Key.System, so the arrow itself is read with
+            // Keyboard.IsKeyDown.
+            if (Keyboard.Modifiers == ModifierKeys.Alt && e.Key == Key.System)
+            {
+                if (Keyboard.IsKeyDown(Key.Right))
+                {
+                    RotateControl(5);
+                    return;
+                }
+
+                if (Keyboard.IsKeyDown(Key.Left))
+                {
+                    RotateControl(-5);
+                }
+            }
+        }
+
+        private void RotateControl(double angle,bool usingMouse = false)
+        {
+            DesignerItem = DataContext as FrameworkElement;
+            if (DesignerItem == null)
+            {
+                return;
+            }
+            var designerCanvas = VisualTreeHelper.GetParent(DesignerItem) as RFDesignerCanvas;
+            if (designerCanvas == null)
+            {
+                return;
+            }
+            if (!usingMouse)
+            {
+                // For the keyboard path, the start angles are taken again before each step so undo
+                // returns to the angle just before that step. FillInitialAgleInfo returns without
+                // filling anything while _canvas is still null, which is the case until a mouse
+                // drag has started.
+                FillInitialAgleInfo();
+            }
+            foreach (
+                var component in
+                    designerCanvas.SelectionService.SelectedComponents().OfType<FrameworkElement>())
+            {
+                if ((component is IRFLineControl) || (component is IFormTable))
+                {
+                    continue;
+                }
+                var designControl = component as IEditibaleControl;
+                if (designControl != null && designControl.IsEditing)
+                {
+                    continue;
+                }
+
+                // Rotation is always about the centre. The undo actions restore this same origin.
+                component.RenderTransformOrigin = new Point(0.5, 0.5);
+
+                var rotatetransform = component.RenderTransform as RotateTransform;
+                var oldAngle = 0.0;
+                
+                if (rotatetransform == null)
+                {
+                    rotatetransform = new RotateTransform(0);
+                    component.RenderTransform = rotatetransform;
+                }
+                else
+                {
+                    // Mouse rotation adds the swept angle to the start angle rather than to the
+                    // current angle, so repeated DragDelta events do not accumulate. Keyboard
+                    // rotation adds to the current angle.
+                    oldAngle = usingMouse? _initialAngleInfo.ContainsKey(component)? _initialAngleInfo[component]: 0d:rotatetransform.Angle;
+                }
+
+                rotatetransform.Angle = oldAngle + angle;
+
+                component.InvalidateMeasure();
+                if (!usingMouse)
+                {
+                    GenerateUndoActions(component);
+                }
+            }
+        }
+        private RFDesignerCanvas ParentCanvas
+                {
+                get { return _parentCanvas ?? (_parentCanvas = VisualTreeHelper.GetParent(DesignerItem) as RFDesignerCanvas); }
+                }
+        #endregion
+        #region Rotate Thumb Drag Started
+
+        private void RotateThumbDragStarted(object sender, DragStartedEventArgs e)
+            {
+            DesignerItem = DataContext as FrameworkElement;
+            if (DesignerItem == null)
+                {
+                return;
+                }
+
+
+            _canvas = VisualTreeHelper.GetParent(DesignerItem) as RFDesignerCanvas;
+
+            if (_canvas == null) return;
+
+            // The pivot is the element's top-left corner on the canvas, not the rotation centre.
+            _centerPoint = 
+                DesignerItem.TranslatePoint(new Point(0, 0), _canvas);
+            Point startPoint = Mouse.GetPosition(_canvas);
+            _startVector = 
+                Point.Subtract(startPoint, _centerPoint);
+
+            _rotateTransform = DesignerItem.RenderTransform as RotateTransform;
+            if (_rotateTransform == null)
+                {
+                DesignerItem.RenderTransform = 
+                    new RotateTransform(0);
+                }
+
+            FillInitialAgleInfo();
+            }
+
+        private void FillInitialAgleInfo()
+        {
+            _initialAngleInfo.Clear();
+            if (_canvas == null)
+            {
+                return;
+            }
+            foreach (var component in _canvas.SelectionService.SelectedComponents())
+            {
+                var element = component as FrameworkElement;
+                if (element == null)
+                {
+                    continue;
+                }
+                var rt = element.RenderTransform as RotateTransform;
+                _initialAngleInfo.Add(element, rt == null? 0d: rt.Angle);
+                if (element == DesignerItem)
+                {
+                    _localInitAngle = rt == null ? 0d : rt.Angle;
+                }
+            }
+        }
+
+        #endregion
+        #region Rotate Thumb Drag Delta
+
+        private void RotateThumbDragDelta(object sender, DragDeltaEventArgs e)
+            {
+            if (_canvas == null) return; 
+
+            Point currentPoint = Mouse.GetPosition(_canvas);
+            Vector deltaVector = 
+                Point.Subtract(currentPoint, _centerPoint);
+
+            // AngleBetween returns signed degrees from −180 to 180 between the start and current
+            // vectors.
+            double angle = 
+                Vector.AngleBetween(_startVector, deltaVector);
+
+            RotateControl(angle,true);
+            }
+
+        #endregion
+
+        #region Rotate Thumb Drag Completed
+
+        private void RotateThumbDragCompleted(object sender, DragCompletedEventArgs e)
+            {
+            // DesignerItem must have been set by DragStarted; it is not checked for null here.
+            var designerCanvas = VisualTreeHelper.GetParent(DesignerItem) as RFDesignerCanvas;
+            if (designerCanvas == null)
+            {
+                return;
+            }
+            foreach (var component in designerCanvas.SelectionService.SelectedComponents())
+            {
+                if (component != null && component.IsSelected)
+                {
+                    GenerateUndoActions(component as FrameworkElement, true);
+                }
+            }
+            }
+
+        private void GenerateUndoActions(FrameworkElement designItem, bool addAll = false)
+        {
+            if (designItem == null)
+            {
+                return;
+            }
+            var undoAction = new List<RFUndoAction>();
+            
+            // addAll restores the angle taken at drag start for any element. Otherwise only the
+            // element bound to this thumb gets an entry, and it uses _localInitAngle.
+            if (addAll)
+            {
+                if (!_initialAngleInfo.ContainsKey(designItem))
+                {
+                    return;
+                }
+                var designItemAngle = _initialAngleInfo[designItem];
+                undoAction.Add(new RFUndoAction
+                {
+                    Undo = () =>
+                    {
+                        designItem.RenderTransformOrigin = new Point(0.5, 0.5);
+                        designItem.RenderTransform = new RotateTransform(designItemAngle);
+
+                    }
+                });
+
+            }
+            else
+            {
+                if (designItem != DesignerItem)
+                {
+                    return;
+                }
+                var ua = new RFUndoAction
+                {
+                    Undo = () =>
+                    {
+                        designItem.RenderTransformOrigin = new Point(0.5, 0.5);
+                        // _localInitAngle is read when undo runs, not when this entry is created,
+                        // so a later gesture changes what this undo restores.
+                        designItem.RenderTransform = new RotateTransform(_localInitAngle);
+
+                    }
+                };
+                undoAction.Add(ua);
+            }
+            ((IRFService)ParentCanvas.SelectionService).WorkSpaceViewModel.UndoMgr.CreateSimpleUndoList(UndoModes.FormDesigner,undoAction);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,75 @@
+using System.Xml.Linq;
+
+using VALNEVIK.Brivodex.RF.API.Core.Exceptions;
+using VALNEVIK.Brivodex.RF.Core.Presentation.Controls;
+
+namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
+{
+    public class RFImageSerializer : RFComponentSerializer<RFImage>
+    {
+        private const string IMAGE_COMPONENT_NODE = "ImageComponent";
+        private const string IMAGE_DATA_NODE = "ImageData";
+
+        public override XElement Serialize(RFImage component)
+        {
+            XElement rfControlDef = new XElement("RFControlDef");
+            var assemblyQualifiedName = typeof(RFImage).AssemblyQualifiedName;
+            if (assemblyQualifiedName != null)
+            {
+                var xAttribute = new XAttribute("Type", assemblyQualifiedName);
+                rfControlDef.Add(xAttribute);
+            }
+
+            XElement imageComponent = new XElement(IMAGE_COMPONENT_NODE);
+
+            if (component.Source is System.Windows.Media.Imaging.BitmapImage && (component.Source as System.Windows.Media.Imaging.BitmapImage).StreamSource != null)
+            {
+                string base64ImageData = ImageSourceUtility.GetBase64SerializedImageData((component.Source as System.Windows.Media.Imaging.BitmapImage).StreamSource as System.IO.MemoryStream);
+                XElement imageData = new XElement(IMAGE_DATA_NODE) { Value = base64ImageData };
+                rfControlDef.Add(imageData);
+
+                var innerSource = component.Source;
+                component.Source = null;
+                string imageMarkup = System.Windows.Markup.XamlWriter.Save(component);
+                component.Source = innerSource;
+
+                imageComponent.Value = imageMarkup;
+            }
+            else if (component.Source != null && (component.Source is System.Windows.Media.Imaging.BitmapFrame))
+            {
+                string imageMarkup = System.Windows.Markup.XamlWriter.Save(component);
+                imageComponent.Value = imageMarkup;
+            }
+
+            rfControlDef.Add(imageComponent);
+
+            return rfControlDef;
+        }
+
+        public override RFImage Deserialize(XElement serializedData)
+        {
+            if (serializedData != null)
+            {
+                XElement imageComponent = serializedData.Element(IMAGE_COMPONENT_NODE);
+                if (imageComponent != null)
+                {
+                    var deserializedObject = System.Windows.Markup.XamlReader.Parse(imageComponent.Value);
+                    RFImage RFImage = deserializedObject as RFImage;
+                    if (RFImage != null)
+                    {
+                        XElement image = serializedData.Element(IMAGE_DATA_NODE);
+                        if (image != null)
+                        {
+                            System.Windows.Media.Imaging.BitmapImage bitmapImage = ImageSourceUtility.GetBitmapImageFromBase64SerializedData(image.Value);
+                            RFImage.Source = bitmapImage;
+                        }
+
+                        return RFImage;
+                    }
+                }
+
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using VALNEVIK.Brivodex.RF.Core.Presentation.Controls;
+
+namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
+{
+    public class RFRectangleSerializer : RFComponentSerializer<RFRectangle>
+    {
+    }
+}

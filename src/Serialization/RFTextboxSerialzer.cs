@@ -1,0 +1,9 @@
+using VALNEVIK.Brivodex.RF.Core.Presentation.Controls;
+
+namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
+{
+    public class RFTextboxSerialzer : RFComponentSerializer<RFTextBox>
+    {
+
+    }
+}
