@@ -1,6 +1,5 @@
 using System.Windows;
 using VALNEVIK.Brivodex.RF.API.Data;
-using VALNEVIK.Brivodex.RF.Core.Presentation.Components;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Serialization;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Utils;
 using VALNEVIK.Brivodex.Utilities;

@@ -7,17 +7,12 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Markup;
 using System.Xml;
 using System.Xml.Linq;
-using VALNEVIK.Brivodex.API.Core.Utilities;
 using VALNEVIK.Brivodex.API.Entities;
-using VALNEVIK.Brivodex.API.Enums;
-using VALNEVIK.Brivodex.RF.API.Core.Localization;
 using VALNEVIK.Brivodex.RF.API.Core.Models;
 using VALNEVIK.Brivodex.RF.API.Core.ViewModels;
 using VALNEVIK.Brivodex.RF.API.Enums;
-using VALNEVIK.Brivodex.RF.API.Reports.Models;
 using VALNEVIK.Brivodex.RF.API.Reports.ViewModels;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Utils;
-using VALNEVIK.Brivodex.RF.Core.ViewModels;
 
 namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 {
@@ -228,7 +223,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
             if (reportWorkspaceViewModel != null)
             {
                 var reportType = viewElement.Element("ReportType");
-                if (reportType != null && !string.IsNullOrEmpty(reportType.Value)) reportWorkspaceViewModel.ReportType = Enum.Parse(typeof(ReportTypes), reportType.Value);
+                if (reportType != null && !string.IsNullOrEmpty(reportType.Value)) reportWorkspaceViewModel.ReportType = (ReportTypes)Enum.Parse(typeof(ReportTypes), reportType.Value);
 
                 var excelTemplateFilename = viewElement.Element("ExcelTemplateName");
                 if (excelTemplateFilename != null && !string.IsNullOrEmpty(excelTemplateFilename.Value)) reportWorkspaceViewModel.ExcelTemplateFilename = excelTemplateFilename.Value;

@@ -586,14 +586,14 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.ViewModels {
 		private RFCommand _setOrderBringForwardCommand;
 		public ICommand SetOrderBringForwardCommand {
 			get {
-				return _setOrderBringForwardCommand ?? (_setOrderBringForwardCommand = new RFCommand(RFRibbonCommandName.SetOrder, OnRFCommandExecuted, CanRFCommandExecute));
+				return _setOrderBringForwardCommand ?? (_setOrderBringForwardCommand = new RFCommand(RFRibbonCommandName.SetOrderBringForward, OnRFCommandExecuted, CanRFCommandExecute));
 			}
 		}
 
 		private RFCommand _setOrderBringToFrontCommand;
 		public ICommand SetOrderBringToFrontCommand {
 			get {
-				return _setOrderBringToFrontCommand ?? (_setOrderBringToFrontCommand = new RFCommand(RFRibbonCommandName.SetOrderBringForward, OnRFCommandExecuted, CanRFCommandExecute));
+				return _setOrderBringToFrontCommand ?? (_setOrderBringToFrontCommand = new RFCommand(RFRibbonCommandName.SetOrderBringToFront, OnRFCommandExecuted, CanRFCommandExecute));
 			}
 		}
 

@@ -7,13 +7,11 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.ViewModels
     using System.Windows;
 
     using VALNEVIK.Brivodex.RF.API.Core;
-    using VALNEVIK.Brivodex.RF.API.Core.Dispose;
     using VALNEVIK.Brivodex.RF.API.Core.Models;
     using VALNEVIK.Brivodex.RF.API.Core.Services;
     using VALNEVIK.Brivodex.RF.API.Core.ViewModels;
     using VALNEVIK.Brivodex.RF.API.Core.Views;
     using VALNEVIK.Brivodex.RF.API.Undo;
-    using VALNEVIK.Brivodex.RF.Core.Presentation.Resources;
     using VALNEVIK.Brivodex.RF.Core.Presentation.Serialization;
     using VALNEVIK.Brivodex.RF.Core.Presentation.Services;
     using VALNEVIK.Brivodex.RF.Core.Presentation.Views;

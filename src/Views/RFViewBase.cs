@@ -30,17 +30,13 @@ using VALNEVIK.Brivodex.RF.Core.Presentation.ViewModels;
 using Microsoft.Win32;
 using System.Windows.Media.Imaging;
 using System.Xml.Linq;
-using VALNEVIK.Brivodex.RF.Core.Presentation.Core;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialogs;
 using VALNEVIK.Brivodex.RF.API.Core.Exceptions;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Utils;
 using System.Globalization;
 using Forms = System.Windows.Forms;
 using System.Printing;
-using VALNEVIK.Brivodex.RF.API.Core.Presentation.Components.Layout;
-using VALNEVIK.Brivodex.RF.API.Core.Presentation.Reports.Components.Layout;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Components.Layout;
-using VALNEVIK.Brivodex.RF.Core.Presentation.Reports.Components.Layout;
 
 
 

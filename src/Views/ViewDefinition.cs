@@ -1,6 +1,5 @@
 using VALNEVIK.Brivodex.RF.Core.Presentation.Documents;
-using VALNEVIK.Brivodex.RF.API.Core.Documents;
-using VALNEVIK.Brivodex.RF.Core.Presentation.Utilities;
+using VALNEVIK.Brivodex.RF.Core.Presentation.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,7 +7,6 @@ using VALNEVIK.Brivodex.RF.API.Core.ViewModels;
 using VALNEVIK.Brivodex.RF.Core.Presentation.ViewModels;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Utils;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Services;
-using VALNEVIK.Brivodex.RF.API.Core.Logging;
 using System.Windows.Data;
 using System.Windows;
 using System.Windows.Controls;
@@ -15,7 +14,6 @@ using System.Windows.Input;
 using VALNEVIK.Brivodex.RF.Resources.Utilities;
 using Microsoft.Windows.Controls.Ribbon;
 using System.Windows.Threading;
-using VALNEVIK.Brivodex.RF.Core.Presentation.Application;
 
 namespace VALNEVIK.Brivodex.RF.Core.Presentation.Windows
 {

@@ -1,5 +1,3 @@
-using VALNEVIK.Brivodex.RF.API.SDK.Reports;
-using VALNEVIK.Brivodex.RF.API.SDK.Reports.ReportControls;
 using System.Windows.Controls;
 
 namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.Custom

@@ -3,7 +3,6 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
     using global::Fluent;
     using VALNEVIK.Brivodex.RF.API.Core.Exceptions;
     using VALNEVIK.Brivodex.RF.API.Core.Presentation.Windows;
-    using VALNEVIK.Brivodex.RF.API.Core.Utilities.Extensions;
     using VALNEVIK.Brivodex.RF.API.Core.ViewModels;
     using VALNEVIK.Brivodex.RF.Core.Presentation.Services;
     using VALNEVIK.Brivodex.RF.Core.Presentation.ViewModels;

@@ -4,7 +4,6 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
     using System.Windows.Controls;
 
     using VALNEVIK.Brivodex.RF.Resources.Utilities;
-    using VALNEVIK.Brivodex.RF.Resources.Images.Color;
 
     /// <summary>
     /// Interaction logic for ColorMenuItem.xaml

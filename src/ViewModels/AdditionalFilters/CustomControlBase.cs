@@ -9,7 +9,6 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.ViewModels.AdditionalFilters
     using System.Windows;
     using System.Windows.Controls;
 
-    using VALNEVIK.Brivodex.RF.API.Reports.Main;
     using VALNEVIK.Brivodex.RF.API.Reports.ViewModels.AdditionalFilters;
     using VALNEVIK.Brivodex.RF.Utilities;
 

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+
+namespace VALNEVIK.Brivodex.Utilities
+{
+    /// <summary>
+    /// Extensions of sequences.
+    /// </summary>
+    public static class EnumerableExtensions
+    {
+        public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
+        {
+            foreach (var item in source)
+            {
+                action(item);
+            }
+        }
+    }
+}
