@@ -55,10 +55,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.ViewModels.AdditionalFilters
                 {
                     if (_isDialogClosedOk)
                     {
-                        _isDialogClosedOk = false;
                         if (OnSetFilters != null)
                         {
-                            if (!OnSetFilters()) return;
+                            if (!OnSetFilters()) { _isDialogClosedOk = false; return; }
                         }
                     }
                     else
