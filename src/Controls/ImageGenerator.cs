@@ -34,10 +34,14 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
             BitmapImage image = new BitmapImage();
             image.BeginInit();
 
-            // Print options other than FirstPage and LastPage leave UriSource unset, and EndInit
-            // then runs on an image with no source.
+            // None has no marker (no control draws one for it), so it gives null rather than an
+            // image with no source.
             switch (printOption)
             {
+                case FormControlPrintOption.EveryPage:
+                    image.UriSource = new Uri("pack://application:,,,/Brivodex.RF.Resources;component/Images/Hux16_FieldsEveryPage.png", UriKind.RelativeOrAbsolute);
+                    break;
+
                 case FormControlPrintOption.FirstPage:
                     image.UriSource = new Uri("pack://application:,,,/Brivodex.RF.Resources;component/Images/Hux16_FieldsFirstPage.png", UriKind.RelativeOrAbsolute);
                     break;
@@ -46,8 +50,12 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
                     image.UriSource = new Uri("pack://application:,,,/Brivodex.RF.Resources;component/Images/Hux16_FieldsLastPage.png", UriKind.RelativeOrAbsolute);
                     break;
 
-                default:
+                case FormControlPrintOption.Exclude:
+                    image.UriSource = new Uri("pack://application:,,,/Brivodex.RF.Resources;component/Images/Hux16_FieldsExclude.png", UriKind.RelativeOrAbsolute);
                     break;
+
+                default:
+                    return null;
             }
 
 

@@ -91,7 +91,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
             }
         }
         
-        private void btnOK_Click(object sender, RoutedEventArgs e) => Close(onClosing: true);
+        private void btnOK_Click(object sender, RoutedEventArgs e) => Close(isOk: true);
 
         private void btnCancel_Click(object sender, RoutedEventArgs e) => Close();
     }

@@ -16,6 +16,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
     public class RFDatePicker : DatePicker, IRFControl
     {
         private bool _selectAll;
+        private bool _suppressDateChanged;
         public static readonly RoutedEvent DateChangedRoutedEvent = EventManager.RegisterRoutedEvent("DateChanged", RoutingStrategy.Bubble, typeof(DateChangedRoutedEventHandler), typeof(RFDatePicker));
 
         public RFDatePicker.ValidateDelegate ValidateOnLostFocus;
@@ -57,7 +58,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
             base.OnSelectedDateChanged(e);
             // Runs after the base so SelectedDate already holds the new value when handlers read
             // it.
-            this.RaiseDateChangedRoutedEvent(e);
+            if (!this._suppressDateChanged)
+                this.RaiseDateChangedRoutedEvent(e);
         }
 
         public override void OnApplyTemplate()
@@ -126,7 +128,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
 
         public void ChangeDateWithEventSuppressed(DateTime? date)
         {
+            this._suppressDateChanged = true;
             this.SelectedDate = date;
+            this._suppressDateChanged = false;
         }
         public new DateTime? SelectedDate
         {

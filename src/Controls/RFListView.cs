@@ -21,7 +21,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls{
         /// Requires View to be a GridView; any other view leaves GView null and the column loop
         /// throws. Header text comes from Header.ToString(), so a null header also throws.
         /// </summary>
-        public void GenerateTable()
+        public Table GenerateTable()
         {
             Table tbl = new Table();
             TableRowGroup ds = new TableRowGroup();
@@ -32,6 +32,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls{
             {
                 TableColumn ds2 = new TableColumn();
                 ds2.Width = new GridLength(item.Width);
+                tbl.Columns.Add(ds2);
                 TableCell cls = new TableCell(new System.Windows.Documents.Paragraph(new Run(item.Header.ToString())));
                 tblheaderrow.Cells.Add(cls);
             }
@@ -39,6 +40,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls{
             {
 
             }
+            return tbl;
         }
     }
 }

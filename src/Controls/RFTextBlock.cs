@@ -66,7 +66,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
 
         public Type ParentPartType { get; set; }
 
-        public Block GetDocumentBlock()
+        public System.Windows.Documents.Block GetDocumentBlock()
         {
             // Always returns null; this control supplies no document block.
             return null;
