@@ -107,8 +107,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Documents
         public Size Scale(Size size)
         {
             Size scaledSize = size;
-            if (Width != 1.0) scaledSize.Width /= Width;
-            if (Height != 1.0) scaledSize.Height /= Height;
+            if (Width != 1.0) scaledSize.Width *= Width;
+            if (Height != 1.0) scaledSize.Height *= Height;
 
             return scaledSize;
         }

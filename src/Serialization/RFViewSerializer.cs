@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Printing;
@@ -476,8 +477,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
                         {
                             PageMediaSizeName pname = string.IsNullOrEmpty(pageSizeName.Value) ? PageMediaSizeName.Unknown :
                                 (PageMediaSizeName)Enum.Parse(typeof(PageMediaSizeName), pageSizeName.Value);
-                            double pheight = string.IsNullOrEmpty(pageSizeHeight.Value) ? view.ActualHeight : double.Parse(pageSizeHeight.Value);
-                            double pwidth = string.IsNullOrEmpty(pageSizeWidth.Value) ? view.ActualWidth : double.Parse(pageSizeWidth.Value);
+                            double pheight = string.IsNullOrEmpty(pageSizeHeight.Value) ? view.ActualHeight : double.Parse(pageSizeHeight.Value, CultureInfo.InvariantCulture);
+                            double pwidth = string.IsNullOrEmpty(pageSizeWidth.Value) ? view.ActualWidth : double.Parse(pageSizeWidth.Value, CultureInfo.InvariantCulture);
                             view.PageMediaSize = new PageMediaSize(pname, pwidth, pheight);
                         }
                     }
@@ -570,7 +571,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 					if(pOpacity != null)
 					{
 						double dOpacity;
-						double.TryParse(pOpacity.Value, out dOpacity);
+						double.TryParse(pOpacity.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out dOpacity);
 						pictureWatermark.Opacity = dOpacity;
 					}
 
@@ -638,10 +639,16 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 			if (heightAttr != null)
 			{
 				double height;
-				double.TryParse(heightAttr.Value, out height);
+				double.TryParse(heightAttr.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out height);
 				if ((height > 0) && (view.ViewParts != null) && (view.ViewParts.Header != null))
 				{
 					view.ViewParts.Header.Height = height;
+					// The height was written from the header area, so a view whose template is
+					// already applied gets it back there too (otherwise OnApplyTemplate copies it).
+					if (view.HeaderAreaContainer != null)
+					{
+						view.HeaderAreaContainer.Height = height;
+					}
 				}
 			}
 		}
@@ -696,7 +703,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 			if (heightAttr != null)
 			{
 				double height;
-				double.TryParse(heightAttr.Value, out height);
+				double.TryParse(heightAttr.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out height);
 				if ((height > 0) && (view.BodyAreaContainer != null))
 				{
 					view.BodyAreaContainer.Height = height;
@@ -747,6 +754,21 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 				catch (RFException ex)
 				{
 					RFLogger.LogError(ex);
+				}
+			}
+
+			XAttribute heightAttr = footerContainerElement.Attribute("Height");
+			if (heightAttr != null)
+			{
+				double height;
+				double.TryParse(heightAttr.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out height);
+				if ((height > 0) && (view.ViewParts != null) && (view.ViewParts.Footer != null))
+				{
+					view.ViewParts.Footer.Height = height;
+					if (view.FooterAreaContainer != null)
+					{
+						view.FooterAreaContainer.Height = height;
+					}
 				}
 			}
 		}
@@ -825,7 +847,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 				if (heightAttr != null)
 				{
 					double height;
-					double.TryParse(heightAttr.Value, out height);
+					double.TryParse(heightAttr.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out height);
 					if (height > 0)
 					{
 						grid.Height = height;
@@ -888,7 +910,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 				if (heightAttr != null)
 				{
 					double height;
-					double.TryParse(heightAttr.Value, out height);
+					double.TryParse(heightAttr.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out height);
 					if (height > 0)
 					{
 						grid.Height = height;

@@ -186,8 +186,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
             var viewModelType = workspaceViewModel.Attribute("ViewModelType");
             if (viewModelType == null || string.IsNullOrEmpty(viewModelType.Value)) return;
 
-            var tokens = viewModelType.Value.Split(',');
-            var type = Assembly.Load(tokens[1]).GetType(tokens[0]);
+            // Resolved as RFViewSerializer.LoadView resolves it, so the type created here is the one
+            // LoadView checks the file against; an assembly not loaded yet is loaded by its name.
+            var type = RFTypeResolver.GetType(viewModelType.Value, false) ?? Type.GetType(viewModelType.Value, false);
             if (type == null) return;
 
             RFDataParameterCollection paramCollection = null;

@@ -19,6 +19,8 @@ namespace VALNEVIK.Brivodex.RF.API.Core.Views
 
         bool HasValidDocument { get; }
 
+        void IncreaseZoom();
+
         void FitToWidth();
 
         void FitToMaxPagesAcross(int pagesAcross);

@@ -218,6 +218,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.ViewModels {
 		private void PreviewZoomTo100_CommandExecuted(RFCommandParam commandParm) {
 			RFPrintView.Zoom = 100;
 		}
+		private void PreviewIncreaseZoom_CommandExecuted(RFCommandParam commandParm) {
+			RFPrintView.IncreaseZoom();
+		}
 		private void PreviewPageWidthMode_CommandExecuted(RFCommandParam commandParm) {
 			RFPrintView.FitToWidth();
 		}
@@ -716,7 +719,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.ViewModels {
 		private RFCommand _incresePageZoomCommand;
 		public ICommand IncresePageZoomCommand {
 			get {
-				return _incresePageZoomCommand ?? (_incresePageZoomCommand = new RFCommand(RFRibbonCommandName.IncreasePageZoom, OnRFCommandExecuted, CanPreview_IncreseZoom_CommandExecute));
+				return _incresePageZoomCommand ?? (_incresePageZoomCommand = new RFCommand(RFRibbonCommandName.IncreasePageZoom, this.PreviewIncreaseZoom_CommandExecuted, CanPreview_IncreseZoom_CommandExecute));
 			}
 		}
 		private RFCommand _setZoomToOnePageCommand;
@@ -895,6 +898,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.ViewModels {
 			set {
 				_borderThickness = value;
 				RaisePropertyChangedEvent("ControlBorderThickness");
+				// The selected border width always follows the selection's border thickness.
+				this.SelectedBorderWidth = _borderThickness;
 			}
 		}
 		double? _xPosition;

@@ -184,7 +184,18 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.ViewModels
             get { return this._printView ?? (this._printView = new RFPrintView()); }
         }
 
-        public virtual void ShowPreview() { }
+        /// <summary>
+        /// Builds the print view's pages again from the view, at PrintingScalePercentage.
+        /// </summary>
+        public virtual void ShowPreview()
+        {
+            var printView = this.PrintView as RFPrintView;
+            if (printView != null)
+            {
+                printView.RefreshDocument();
+            }
+        }
+
         public virtual void ShowPreview(ViewMode usedMode) { }
 
         private IRFDataViewModel _dataViewModel;

@@ -614,14 +614,15 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
         }
         
         /// <summary>
-        /// Collects the criteria that the select all command can execute.
+        /// Collects the criteria that the select all command can execute: select all works on the
+        /// active view part, so there must be one.
         /// </summary>
         /// <returns></returns>
-        static bool CanSelectAllCommandExecute()
+        bool CanSelectAllCommandExecute()
         {
             try
             {
-                return true;
+                return this.ActiveViewPart != null;
             }
             catch (RFException rfe)
             {
@@ -2465,6 +2466,12 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
                         this.ViewParts.Footer.HorizontalAlignment = HorizontalAlignment.Stretch;
                         this.ViewParts.Footer.VerticalAlignment = VerticalAlignment.Stretch;
                         this.FooterAreaContainer.Content = this.ViewParts.Footer;
+
+                        // An explicit Footer height (a loaded view's) is used as the footer area height.
+                        if (!double.IsNaN(this.ViewParts.Footer.Height))
+                        {
+                            this.FooterAreaContainer.Height = this.ViewParts.Footer.Height;
+                        }
                     }
                 }
             }
@@ -2850,6 +2857,16 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
                             new Point(ActualWidth - PageMargin.Right, ActualHeight));
         }
 
+        /// <summary>
+        /// Paints the page colour and the watermark as OnRender does, for a print page of the
+        /// view's size; the border and margin guides are left out.
+        /// </summary>
+        internal void RenderPageBackground(DrawingContext drawingContext)
+        {
+            drawingContext.DrawRectangle(this.PageColor, null, new Rect(0, 0, this.ActualWidth, this.ActualHeight));
+            RenderWaterMark(drawingContext);
+        }
+
         #region IRFDocument Members
 
         /// <summary>
@@ -3008,14 +3025,15 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
         public IRFApplicationWindow OwnerAppWindow { get; set; }
 
         #region Layout
-        public string RFControlId { get; set; }
+        public override string RFControlId { get; set; }
 
-        public virtual void CleanObjects()
+        public override void CleanObjects()
         {
             this.DataContext = null;
             // Clearing Mode returns it to its default, View, which raises the mode change handling
-            // once more.
+            // once more and re-attaches the command handlers, so they are removed after it.
             this.ClearValue(RFViewBase.ModeProperty);
+            this.RemoveHandlers();
         }
         #endregion
 
