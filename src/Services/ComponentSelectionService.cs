@@ -24,8 +24,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Services
         private readonly List<ISelectableComponent> innerList = new List<ISelectableComponent>();
 
         /// <summary>
-        /// Each read builds a new instance. The constructor dereferences a null view, so this
-        /// getter throws.
+        /// Each read builds a new instance, with no view: it selects nothing.
         /// </summary>
         public static ComponentSelectionService Empty
         {
@@ -38,7 +37,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Services
             : base( view )
         {
             RFView = view;
-            RFView.Loaded += RFViewLoaded;
+            if ( RFView != null ) RFView.Loaded += RFViewLoaded;
         }
 
         void RFViewLoaded( object sender, RoutedEventArgs e )
@@ -117,9 +116,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Services
 
         private void RaiseSelectionChanged()
         {
-            // Commands are blocked while handlers run, so selection handlers cannot trigger ribbon
-            // commands. Unblock is skipped if a handler throws.
-            var _ = RFApplicationService.CommandService;
+            // The view's own commands are blocked while handlers run, so selection handlers cannot
+            // trigger ribbon commands. Unblock is skipped if a handler throws.
+            var _ = RFView != null ? RFView.GetService( typeof( IRFCommandService ) ) as IRFCommandService : null;
             if ( _ != null ) _.Block();
             if ( SelectionChanged != null )
             {
@@ -158,8 +157,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Services
                     ClearSelection();
                 }
                 component.IsSelected = true;
-                // Nothing stops a component already in the list from being added again.
-                innerList.Add( component );
+                // A component already in the list is not added again.
+                if ( !innerList.Contains( component ) ) innerList.Add( component );
                 RaiseSelectionChanged();
             }
         }

@@ -22,9 +22,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Services
         /// <param name="workspaceVM"></param>
         public RFDesignService(IRFWorkspaceViewModel workspaceVM)
         {
-            // The view is taken from the workspace view model, so workspaceVM must not be null.
+            // The view is taken from the workspace view model; without one there is no view.
             WorkSpaceViewModel = workspaceVM;
-            View = workspaceVM.View;
+            View = workspaceVM != null ? workspaceVM.View : null;
         }
 
         /// <summary>

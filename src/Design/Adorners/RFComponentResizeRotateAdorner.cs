@@ -98,8 +98,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Adorners
 
         protected override Size ArrangeOverride(Size arrangeBounds)
         {
-            var adornedElementWidth = AdornedElement.ActualWidth;
-            var adornedElementHight = AdornedElement.ActualHeight;
+            var adornedElementWidth = AdornedFrameworkElement.ActualWidth;
+            var adornedElementHight = AdornedFrameworkElement.ActualHeight;
 
             _chrome.Arrange(new Rect(0, 0, adornedElementWidth, adornedElementHight));
             _chrome.Width = adornedElementWidth;

@@ -99,7 +99,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                 window.AddHandler(PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown), true);
             }
 
-            var selectionService = RFApplicationService.SelectionService;
+            // The selection that matters is the one of the canvas the designer item sits on.
+            var designerCanvas = DesignerItem != null ? VisualTreeHelper.GetParent(DesignerItem) as RFDesignerCanvas : null;
+            var selectionService = designerCanvas != null ? designerCanvas.SelectionService : null;
             if (selectionService == null) return;
 
             // The same remove-then-add pattern keeps a single SelectionChanged subscription across
@@ -183,7 +185,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
             else
             {
                 var dataContext = DataContext as FrameworkElement;
-                return dataContext != null && dataContext.IsDescendantOf(source);
+                // Only the thumb of the current item takes the key, so a key moves the selection
+                // once, not once per selected item.
+                var designerCanvas = dataContext != null ? VisualTreeHelper.GetParent(dataContext) as RFDesignerCanvas : null;
+                return designerCanvas != null && designerCanvas.SelectionService.CurrentlySelectedItem == dataContext && dataContext.IsDescendantOf(source);
             }
         }
 

@@ -111,7 +111,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                 return false;
             }
             var designControl = DataContext as FrameworkElement;
-            return designControl != null && designControl.IsDescendantOf(source);
+            // Only the thumbs of the current item take the key, so a key resizes the selection
+            // once, not once per selected item.
+            var designerCanvas = designControl != null ? VisualTreeHelper.GetParent(designControl) as RFDesignerCanvas : null;
+            return designerCanvas != null && designerCanvas.SelectionService.CurrentlySelectedItem == designControl && designControl.IsDescendantOf(source);
         }
 
         /// <summary>
@@ -155,6 +158,11 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
         {
             DesignerItem = DataContext as FrameworkElement;
             if (DesignerItem == null)
+            {
+                return;
+            }
+            // Corner handles leave the keys to the edge handles.
+            if (HorizontalAlignment != System.Windows.HorizontalAlignment.Stretch && VerticalAlignment != System.Windows.VerticalAlignment.Stretch)
             {
                 return;
             }
@@ -258,9 +266,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                                 _angle = 0.0d;
                             }
 
-                            // Add Adorners to Canvas
+                            // Add Adorners to Canvas; the size adorner needs a design component
+                            // (an RFGrid or a design host is resized without one).
                             AdornerLayer adLayer = AdornerLayer.GetAdornerLayer(_rfDesignerCanvas);
-                            if (adLayer != null)
+                            if (adLayer != null && fe is IDesignComponent)
                             {
                                 var rotatetAdorner = new ComponentSizeAdorner(fe as IDesignComponent);
                                 _adorners.Add(rotatetAdorner);

@@ -73,7 +73,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                 return false;
             }
             var designControl = DataContext as FrameworkElement;
-            return designControl != null && designControl.IsDescendantOf(source);
+            // Only the thumb of the current item takes the key, so a key turns the selection once,
+            // not once per selected item.
+            var designerCanvas = designControl != null ? VisualTreeHelper.GetParent(designControl) as RFDesignerCanvas : null;
+            return designerCanvas != null && designerCanvas.SelectionService.CurrentlySelectedItem == designControl && designControl.IsDescendantOf(source);
         }
 
         /// <summary>
@@ -120,9 +123,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
             if (!usingMouse)
             {
                 // For the keyboard path, the start angles are taken again before each step so undo
-                // returns to the angle just before that step. FillInitialAgleInfo returns without
-                // filling anything while _canvas is still null, which is the case until a mouse
-                // drag has started.
+                // returns to the angle just before that step. They are taken on the item's canvas.
+                _canvas = designerCanvas;
                 FillInitialAgleInfo();
             }
             foreach (
@@ -301,14 +303,15 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                 {
                     return;
                 }
+                // The angle is taken now, so a later gesture does not change what this undo
+                // restores.
+                var localInitAngle = _localInitAngle;
                 var ua = new RFUndoAction
                 {
                     Undo = () =>
                     {
                         designItem.RenderTransformOrigin = new Point(0.5, 0.5);
-                        // _localInitAngle is read when undo runs, not when this entry is created,
-                        // so a later gesture changes what this undo restores.
-                        designItem.RenderTransform = new RotateTransform(_localInitAngle);
+                        designItem.RenderTransform = new RotateTransform(localInitAngle);
 
                     }
                 };
