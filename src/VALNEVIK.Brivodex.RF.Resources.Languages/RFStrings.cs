@@ -4,12 +4,13 @@ using System.Resources;
 namespace VALNEVIK.Brivodex.RF.Resources.Languages
 {
     /// <summary>
-    /// The library's user interface texts, read from RFStrings.resx for the current UI culture.
+    /// The library's user interface texts, read from RFStrings.resx (embedded under the root
+    /// namespace and its folder) for the current UI culture.
     /// </summary>
     public static class RFStrings
     {
         private static readonly ResourceManager resourceManager =
-            new ResourceManager("VALNEVIK.Brivodex.RF.Resources.Languages.RFStrings", typeof(RFStrings).Assembly);
+            new ResourceManager("VALNEVIK.Brivodex.RF.Core.Presentation.VALNEVIK.Brivodex.RF.Resources.Languages.RFStrings", typeof(RFStrings).Assembly);
 
         public static string Error
         {
