@@ -10,9 +10,9 @@ namespace VALNEVIK.Brivodex.RF.API.Core.Presentation.Components
         Picture,
         /// <summary>A preset watermark from the gallery.</summary>
         Default,
-        /// <summary>Opens the watermark dialog.</summary>
+        /// <summary>A gallery item that carries a watermark of its own.</summary>
         Custom,
-        /// <summary>A watermark that the user defined in the dialog.</summary>
+        /// <summary>Opens the watermark dialog, where the user defines the watermark.</summary>
         UserDefined,
         TextWatermark = Default
     }

@@ -391,8 +391,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.MSRibbon
                 return;
             }
 
-            // Passes the chosen colour to the gallery command as its parameter.
+            // Passes the chosen colour to the gallery command as its parameter, and makes it the
+            // selected colour.
             colorGallery.CommandParameter = colorItem.Color;
+            SelectedColor = colorItem.Color;
         }
     }
 }

@@ -36,7 +36,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
             this.Gallery = new RFRibbonGallery();
 
             // The gallery invokes this button's Command.
-            this.Gallery.SetBinding(CommandProperty, new Binding("Command") { Source = this });
+            this.Gallery.SetBinding(RFRibbonGallery.CommandProperty, new Binding("Command") { Source = this });
             this.Gallery.SetValue(ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollBarVisibility.Hidden);
             this.Gallery.SelectionChanged += this.OnGallerySelectionChanged;
 

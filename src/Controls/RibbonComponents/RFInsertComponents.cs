@@ -165,18 +165,6 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
             return itemTemplate;
         }
 
-        protected override void OnSelectedItemChanged(DependencyPropertyChangedEventArgs e)
-        {
-            base.OnSelectedItemChanged(e);
-
-            // The selection is kept after the command runs; it is cleared only when the item
-            // reports ToolUsed, so the chosen shape stays highlighted until it is placed.
-            if(e.NewValue != null && Command != null && Command.CanExecute(e.NewValue))
-            {
-                Command.Execute(e.NewValue);
-            }
-        }
-
         public void ClearSelection()
         {
             Gallery.SelectedItem = null;
@@ -261,7 +249,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
             {
                 Header = "Custom Watermark",
                 Icon = GetCustomRemoveWatermarkImageSource(),
-                CommandParameter = new WatermarkGallaryItem { WatermarkType = RFPageWatermarkType.Custom }
+                CommandParameter = new WatermarkGallaryItem { WatermarkType = RFPageWatermarkType.UserDefined }
             };
             customWatermarkMenu.SetValue(Fluent.KeyTip.KeysProperty, "C");
             // Bound to this button's Command so the menu entries follow it when the command is
@@ -433,15 +421,14 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
         }
 
         /// <summary>
-        /// The selection is cleared right after the command runs so the same preset can be applied
-        /// again; that reset raises this method with a null NewValue, which returns early.
+        /// The gallery runs the command with the picked preset; the selection is cleared so the
+        /// same preset can be applied again. That reset raises this method with a null NewValue,
+        /// which returns early.
         /// </summary>
         protected override void OnSelectedItemChanged(DependencyPropertyChangedEventArgs e)
         {
             base.OnSelectedItemChanged(e);
-            // Unlike the shapes gallery, CanExecute is not checked here before Execute.
-            if (e.NewValue == null || Command == null) return;
-            Command.Execute(e.NewValue);
+            if (e.NewValue == null) return;
             SelectedItem = null;
         }
     }

@@ -52,7 +52,6 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Contr
 				// otherwise null is assigned.
 				var newValue = StandardGradients.Contains(selected.Value) || StandardColors.Contains(selected.Value) || StandardThemeColors.Contains(selected.Value) || ThemeGradients.Contains(selected.Value) || ThemeColors.Contains(selected.Value) ? selected : null;
 				this.SelectedColor = newValue;
-				this.SelectedColor = selected;
 			}
 				
 			_supressCommand = false;

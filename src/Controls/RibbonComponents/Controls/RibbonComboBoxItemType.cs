@@ -6,6 +6,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Contr
     public enum RibbonComboBoxItemType
     {
         Double,
+        Numeric,
         Integer,
         Currency,
         String,

@@ -281,7 +281,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
         private void RaisePropertyChanged(string propertyName)
         {
             //no notification
-            if (PropertyChanged == null || _supressNotificationFlag) 
+            if (_supressNotificationFlag) 
                 return;
 
             //to determine which property has changed
@@ -302,7 +302,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
                 HasOrientaionChanged = true;
 
             //Notify The Subscribed Listners
-            PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            if (PropertyChanged != null)
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
 
         #region INotifyPropertyChanged Members

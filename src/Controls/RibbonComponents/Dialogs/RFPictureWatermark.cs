@@ -10,7 +10,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
     {
         public RFPictureWatermark()
         {
-            WatermarkType = RFPageWatermarkType.Text;
+            WatermarkType = RFPageWatermarkType.Picture;
         }
 
         public override RFPageWatermarkType WatermarkType { get; set; }

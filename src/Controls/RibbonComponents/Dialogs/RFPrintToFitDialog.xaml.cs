@@ -21,8 +21,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
         }
 
         /// <summary>
-        /// The OK, Cancel and option handlers are empty, so OK and Cancel rely only on IsDefault
-        /// and IsCancel in the XAML.
+        /// Cancel relies on IsCancel in the XAML, which closes the dialog with a false result; OK
+        /// closes it with a true result. The option handler is empty.
         /// </summary>
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
@@ -31,7 +31,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
 
         private void btnOK_Click(object sender, RoutedEventArgs e)
         {
-
+            DialogResult = true;
         }
 
         private void optPrintToFit_Checked(object sender, RoutedEventArgs e)
