@@ -151,9 +151,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
                 _view.Arrange(new Rect(_view.PageSize));
             }
 
-            _header = RFViewSerializer.SerializeHeaderComponents(_view);
+            _header = null;
             _body = RFViewSerializer.SerializeBodyComponents(_view);
-            _footer = RFViewSerializer.SerializeFooterComponents(_view);
+            _footer = null;
 
             var pageSizeInfo = new RFPageSizeInfo()
             {
@@ -181,7 +181,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
         {
             foreach (RFPrintPage page in _pages)
             {
-                page.HeaderVisual = CreatePartVisual(RFViewSerializer.DeserializeHeaderComponents(_header), 0);
+                page.HeaderVisual = CreatePartVisual(RFViewSerializer.CloneHeaderContainer(_view, ref _header), 0);
             }
         }
 
@@ -189,8 +189,12 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
         {
             for (int i = 0; i < _pages.Count; i++)
             {
-                _pages[i].BodyVisual = CreatePartVisual(RFViewSerializer.DeserializeBodyComponents(_body),
-                    i * _pages[i].PageSizeInfo.BodyHeight);
+                var surface = new Canvas();
+                foreach (UIElement control in RFViewSerializer.DeserializeBodyComponents(_body).Where(c => c != null))
+                {
+                    surface.Children.Add(control);
+                }
+                _pages[i].BodyVisual = CreatePartVisual(surface, i * _pages[i].PageSizeInfo.BodyHeight);
             }
         }
 
@@ -198,7 +202,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
         {
             foreach (RFPrintPage page in _pages)
             {
-                page.FooterVisual = CreatePartVisual(RFViewSerializer.DesirializeFooterComponents(_footer), 0);
+                page.FooterVisual = CreatePartVisual(RFViewSerializer.CloneFooterContainer(_view, ref _footer), 0);
             }
         }
 
@@ -213,17 +217,12 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
         }
 
         /// <summary>
-        /// Places copied controls by their margins, as the design surface does, at the print scale
-        /// and moved up by the offset of this page into the part; what lies outside is clipped.
+        /// Shows a panel of copied controls (placed by their margins, as the design surface does)
+        /// at the print scale, moved up by the offset of this page into the part; what lies outside
+        /// is clipped.
         /// </summary>
-        private UIElement CreatePartVisual(IEnumerable<UIElement> controls, double offset)
+        private UIElement CreatePartVisual(Panel surface, double offset)
         {
-            var surface = new Canvas();
-            foreach (UIElement control in controls.Where(c => c != null))
-            {
-                surface.Children.Add(control);
-            }
-
             var transform = new TransformGroup();
             transform.Children.Add(new ScaleTransform(_scaling.Width, _scaling.Height));
             transform.Children.Add(new TranslateTransform(0, -offset));
