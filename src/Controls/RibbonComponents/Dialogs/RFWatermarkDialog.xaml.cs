@@ -262,7 +262,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
                 RFLogger.LogError(ex);
             }
 
-            Close();
+            DialogResult = true;
         }
 
         private void insertWMCmd_CanExecute(object sender, CanExecuteRoutedEventArgs e)
@@ -310,12 +310,16 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
         }
 
         /// <summary>
-        /// This hides Window.ShowDialog. It blocks until the window closes, then reads the
-        /// controls, so closing by Cancel or the title bar still returns whatever kind is selected.
+        /// This hides Window.ShowDialog. It blocks until the window closes; after OK it reads the
+        /// controls, after anything else (Cancel, Escape, the title bar) it returns the watermark
+        /// it was opened with.
         /// </summary>
         public RFWatermark ShowDialog()
         {
-            base.ShowDialog();
+            if (base.ShowDialog() != true)
+            {
+                return CurrentWatermark;
+            }
 
             RFWatermark wm = null;
 
