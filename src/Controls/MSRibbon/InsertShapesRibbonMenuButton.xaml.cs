@@ -25,6 +25,38 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.MSRibbon
         }
 
         /// <summary>
+        /// The command that the gallery runs with the picked ShapeGallaryItem, for example the
+        /// window's InsertShapeCommand.
+        /// </summary>
+        public static readonly DependencyProperty CommandProperty = DependencyProperty.Register(
+            "Command",
+            typeof(System.Windows.Input.ICommand),
+            typeof(InsertShapesRibbonMenuButton),
+            new UIPropertyMetadata(null, OnCommandPropertyChanged)
+        );
+
+        public System.Windows.Input.ICommand Command
+        {
+            get
+            {
+                return (System.Windows.Input.ICommand)GetValue(CommandProperty);
+            }
+            set
+            {
+                SetValue(CommandProperty, value);
+            }
+        }
+
+        /// <summary>
+        /// Event handler that is called when Command property is changed
+        /// </summary>
+        private static void OnCommandPropertyChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs args)
+        {
+            // The gallery exists from InitializeComponent on, before any binding is applied.
+            ((InsertShapesRibbonMenuButton)dependencyObject).gallery.Command = args.NewValue as System.Windows.Input.ICommand;
+        }
+
+        /// <summary>
         /// Items are added in code after the XAML loads. Rectangle, rounded rectangle and ellipse
         /// go in the shapes category and line in the lines category, with KeyTips 1 to 4.
         /// </summary>
