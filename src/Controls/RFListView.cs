@@ -19,7 +19,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls{
 
         /// <summary>
         /// Requires View to be a GridView; any other view leaves GView null and the column loop
-        /// throws. Header text comes from Header.ToString(), so a null header also throws.
+        /// throws. Header text comes from Header.ToString(), so a null header also throws. A column
+        /// without a DisplayMemberBinding gets empty cells.
         /// </summary>
         public Table GenerateTable()
         {
@@ -31,14 +32,26 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls{
             foreach (GridViewColumn item in GView.Columns)
             {
                 TableColumn ds2 = new TableColumn();
-                ds2.Width = new GridLength(item.Width);
+                ds2.Width = double.IsNaN(item.Width) ? GridLength.Auto : new GridLength(item.Width);
                 tbl.Columns.Add(ds2);
                 TableCell cls = new TableCell(new System.Windows.Documents.Paragraph(new Run(item.Header.ToString())));
                 tblheaderrow.Cells.Add(cls);
             }
             foreach (var item in Items)
             {
-
+                TableRow tblrow = new TableRow();
+                ds.Rows.Add(tblrow);
+                foreach (GridViewColumn column in GView.Columns)
+                {
+                    // The cell shows what the column's DisplayMemberBinding gives for the item,
+                    // read through a text block whose data context is the item.
+                    TextBlock cellText = new TextBlock { DataContext = item };
+                    if (column.DisplayMemberBinding != null)
+                    {
+                        cellText.SetBinding(TextBlock.TextProperty, column.DisplayMemberBinding);
+                    }
+                    tblrow.Cells.Add(new TableCell(new System.Windows.Documents.Paragraph(new Run(cellText.Text))));
+                }
             }
             return tbl;
         }
