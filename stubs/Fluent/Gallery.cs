@@ -2,8 +2,7 @@
 // group. Each filter names the groups it shows; GroupBy names the item property that gives an
 // item's group. Picking a filter (the selector above the items, shown when there are filters)
 // keeps only the items of its groups. InRibbonGallery is a gallery laid out in a row for the
-// ribbon; GalleryItem is a gallery's item, which runs its command when clicked. The templates
-// are in Themes/Generic.xaml.
+// ribbon; GalleryItem is a gallery's item. The templates are in Themes/Generic.xaml.
 namespace Fluent
 {
     using System;
@@ -14,7 +13,6 @@ namespace Fluent
     using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
-    using System.Windows.Input;
 
     /// <summary>
     /// List of items that can be filtered by group.
@@ -161,52 +159,17 @@ namespace Fluent
     }
 
     /// <summary>
-    /// Item of a gallery. A click on it runs its Command with its CommandParameter.
+    /// Item of a gallery, carrying a command parameter.
     /// </summary>
-    public class GalleryItem : ListBoxItem, ICommandSource
+    public class GalleryItem : ListBoxItem
     {
-        public static readonly DependencyProperty CommandProperty =
-            DependencyProperty.Register("Command", typeof(ICommand), typeof(GalleryItem), new PropertyMetadata(null));
-
         public static readonly DependencyProperty CommandParameterProperty =
             DependencyProperty.Register("CommandParameter", typeof(object), typeof(GalleryItem), new PropertyMetadata(null));
-
-        public static readonly DependencyProperty CommandTargetProperty =
-            DependencyProperty.Register("CommandTarget", typeof(IInputElement), typeof(GalleryItem), new PropertyMetadata(null));
-
-        public ICommand Command
-        {
-            get { return (ICommand)GetValue(CommandProperty); }
-            set { SetValue(CommandProperty, value); }
-        }
 
         public object CommandParameter
         {
             get { return GetValue(CommandParameterProperty); }
             set { SetValue(CommandParameterProperty, value); }
-        }
-
-        public IInputElement CommandTarget
-        {
-            get { return (IInputElement)GetValue(CommandTargetProperty); }
-            set { SetValue(CommandTargetProperty, value); }
-        }
-
-        protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
-        {
-            base.OnMouseLeftButtonUp(e);
-            var routedCommand = Command as RoutedCommand;
-            if (routedCommand != null)
-            {
-                if (routedCommand.CanExecute(CommandParameter, CommandTarget ?? this))
-                {
-                    routedCommand.Execute(CommandParameter, CommandTarget ?? this);
-                }
-            }
-            else if (Command != null && Command.CanExecute(CommandParameter))
-            {
-                Command.Execute(CommandParameter);
-            }
         }
     }
 

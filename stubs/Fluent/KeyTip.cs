@@ -19,15 +19,5 @@ namespace Fluent
             typeof(string),
             typeof(KeyTip),
             new FrameworkPropertyMetadata(null));
-
-        public static string GetKeys(DependencyObject element)
-        {
-            return (string)element.GetValue(KeysProperty);
-        }
-
-        public static void SetKeys(DependencyObject element, string value)
-        {
-            element.SetValue(KeysProperty, value);
-        }
     }
 }
