@@ -45,24 +45,6 @@ namespace Fluent
             typeof(RoutedEventHandler),
             typeof(ColorGallery));
 
-        /// <summary>
-        /// Theme colours shown in the gallery; the standard theme colours unless set. Null is
-        /// taken as the standard theme colours.
-        /// </summary>
-        public static readonly DependencyProperty ThemeColorsProperty = DependencyProperty.Register(
-            "ThemeColors",
-            typeof(IEnumerable<Color>),
-            typeof(ColorGallery),
-            new FrameworkPropertyMetadata(StandardThemeColorSet, OnThemeColorsChanged, CoerceThemeColors));
-
-        private static readonly DependencyPropertyKey ThemeGradientsPropertyKey = DependencyProperty.RegisterReadOnly(
-            "ThemeGradients",
-            typeof(IEnumerable<Color>),
-            typeof(ColorGallery),
-            new FrameworkPropertyMetadata(StandardGradientSet));
-
-        public static readonly DependencyProperty ThemeGradientsProperty = ThemeGradientsPropertyKey.DependencyProperty;
-
         static ColorGallery()
         {
             DefaultStyleKeyProperty.OverrideMetadata(typeof(ColorGallery), new FrameworkPropertyMetadata(typeof(ColorGallery)));
@@ -99,10 +81,12 @@ namespace Fluent
             get { return StandardColorSet; }
         }
 
+        /// <summary>
+        /// Theme colours shown in the gallery: the standard theme colours.
+        /// </summary>
         public IEnumerable<Color> ThemeColors
         {
-            get { return (IEnumerable<Color>)GetValue(ThemeColorsProperty); }
-            set { SetValue(ThemeColorsProperty, value); }
+            get { return StandardThemeColorSet; }
         }
 
         /// <summary>
@@ -110,24 +94,13 @@ namespace Fluent
         /// </summary>
         public IEnumerable<Color> ThemeGradients
         {
-            get { return (IEnumerable<Color>)GetValue(ThemeGradientsProperty); }
+            get { return StandardGradientSet; }
         }
 
         private static void OnSelectedColorChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var gallery = (ColorGallery)d;
             gallery.RaiseEvent(new RoutedEventArgs(SelectedColorChangedEvent, gallery));
-        }
-
-        private static object CoerceThemeColors(DependencyObject d, object value)
-        {
-            return value ?? StandardThemeColorSet;
-        }
-
-        private static void OnThemeColorsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
-        {
-            var colors = ((IEnumerable<Color>)e.NewValue).ToList();
-            d.SetValue(ThemeGradientsPropertyKey, GetGradients(colors));
         }
 
         /// <summary>
