@@ -141,6 +141,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
 
         private static void OnModePropertyChanged(DependencyObject dObj, DependencyPropertyChangedEventArgs e)
         {
+            (dObj as RFEllipse)?.InvalidateVisual();
         }
 
         private static object OnCoerceMode(DependencyObject dObj, object obj)
@@ -167,8 +168,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
 
         }
         /// <summary>
-        /// A print-option change redraws the element so the marker appears or disappears. A Mode
-        /// change triggers no redraw here.
+        /// A print-option change redraws the element so the marker appears or disappears.
         /// </summary>
         private static void OnFormControlPrintOptionChanged(DependencyObject dObj, DependencyPropertyChangedEventArgs e)
         {

@@ -75,7 +75,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
 
         private static void OnModePropertyChanged(DependencyObject dObj, DependencyPropertyChangedEventArgs e)
         {
-
+            (dObj as RFImage)?.InvalidateVisual();
         }
 
         private static object OnCoerceMode(DependencyObject dObj, object obj)

@@ -32,35 +32,13 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
             SnapsToDevicePixels = true;
         }
 
-        /// <summary>
-        /// True only while the selection service has an RFViewBase in Design mode; with no service
-        /// or another view type it is false.
-        /// </summary>
-        private static bool IsInDesignMode
-        {
-            get
-            {
-                if (RFApplicationService.SelectionService != null)
-                {
-                    var view = RFApplicationService.SelectionService.View as RFViewBase;
-                    if (view != null)
-                    {
-                        return view.Mode == ViewMode.Design;
-                    }
-                }
-
-
-                return false;
-            }
-        }
-
         protected virtual bool SupressDashBorderAtDesignTime => false;
 
         protected override void OnRender(System.Windows.Media.DrawingContext drawingContext)
         {
             base.OnRender(drawingContext);
-            // Either the hosting view or this control's own Mode can turn on design-time drawing.
-            if (IsInDesignMode || Mode == ViewMode.Design)
+            // The control's Mode, which its view passes on, turns on design-time drawing.
+            if (Mode == ViewMode.Design)
             {
                 // The dashed outline appears only when there is no visible border, either a
                 // transparent solid brush or zero thickness, so a real border is never overdrawn.

@@ -7,6 +7,7 @@ using System.Windows.Media;
 using VALNEVIK.Brivodex.RF.API.Core.Presentation.Components;
 using VALNEVIK.Brivodex.RF.API.Core.Services;
 using VALNEVIK.Brivodex.RF.API.Core.Views;
+using VALNEVIK.Brivodex.RF.API.FormTemplates.Views;
 using VALNEVIK.Brivodex.RF.API.Undo;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Design.Adorners;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Services;
@@ -127,6 +128,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design
                 element.HorizontalAlignment = HorizontalAlignment.Left;
                 element.VerticalAlignment = VerticalAlignment.Top;
             }
+            // A form control added or loaded into a part takes the view's mode.
+            var formControl = visualAdded as IFormControl;
+            if (formControl != null && View != null)
+                formControl.Mode = View.Mode;
         }
 
         #endregion

@@ -11,6 +11,8 @@ using System.Windows.Xps;
 using System.Xml.Linq;
 using VALNEVIK.Brivodex.RF.API.Core.ViewModels;
 using VALNEVIK.Brivodex.RF.API.Core.Views;
+using VALNEVIK.Brivodex.RF.API.FormTemplates.Views;
+using VALNEVIK.Brivodex.RF.Core.Presentation.Controls;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Documents;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Serialization;
 using VALNEVIK.Brivodex.RF.Core.Presentation.ViewModels;
@@ -204,6 +206,39 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
             {
                 page.FooterVisual = CreatePartVisual(RFViewSerializer.CloneFooterContainer(_view, ref _footer), 0);
             }
+        }
+
+        /// <summary>
+        /// The copies on a page are in View mode, its page numbers show this page of the page
+        /// count, and the controls that their print option keeps off this page are left out.
+        /// </summary>
+        protected override void OnPageRendering(int pageIndex, RFPrintPage page)
+        {
+            foreach (Panel surface in new[] { page.HeaderVisual, page.BodyVisual, page.FooterVisual }.Cast<Border>().Select(b => b.Child))
+            {
+                foreach (UIElement control in surface.Children.OfType<UIElement>().ToList())
+                {
+                    var formControl = control as IFormControl;
+                    var pageNumber = control as RFPageNumber;
+                    if (formControl != null)
+                    {
+                        formControl.Mode = ViewMode.View;
+                        FormControlPrintOption option = formControl.FormControlPrintOption;
+                        if (option == FormControlPrintOption.Exclude
+                            || (option == FormControlPrintOption.OnFirstPageOnly && page.PageIndex != 0)
+                            || (option == FormControlPrintOption.LastPage && page.PageIndex != page.TotalPageCount - 1))
+                        {
+                            surface.Children.Remove(control);
+                        }
+                    }
+                    else if (pageNumber != null)
+                    {
+                        pageNumber.CurrentPage = page.PageIndex + 1;
+                        pageNumber.TotalPages = page.TotalPageCount;
+                    }
+                }
+            }
+            base.OnPageRendering(pageIndex, page);
         }
 
         /// <summary>

@@ -2985,6 +2985,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
         {            
             this.SetDesignTimeControlsVisibility();
             this.InitialiseDesignCommands(true);
+            // The form controls of the parts follow the view's mode.
+            foreach (IFormControl control in this.Parts.SelectMany(p => p.Children.OfType<IFormControl>()))
+                control.Mode = this.Mode;
             if (this.ViewModeChanged != null)
                 this.ViewModeChanged(this, EventArgs.Empty);
         }
