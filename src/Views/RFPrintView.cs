@@ -145,6 +145,41 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
 
         protected override IEnumerable<RFPrintPage> CreatePages()
         {
+            _header = null;
+            _body = RFViewSerializer.SerializeBodyComponents(_view);
+            _footer = null;
+
+            int pagesAcross, pageCount;
+            RFPageSizeInfo pageSizeInfo = GetPageSizeInfo(out pagesAcross, out pageCount);
+            _pages = Enumerable.Range(0, pageCount)
+                .Select(i => (RFPrintPage)new RFViewPrintPage(pageSizeInfo, _view)).ToList();
+            return _pages;
+        }
+
+        /// <summary>
+        /// The largest whole percentage, at most 100, at which the view prints on no more than the
+        /// given pages across and down; the least scale when none is small enough.
+        /// </summary>
+        public static int GetFitToPagesPercentage(RFViewBase view, int pagesWide, int pagesTall)
+        {
+            for (int percentage = Scaling.Normal; percentage > Scaling.Min; percentage--)
+            {
+                int pagesAcross, pagesDown;
+                new RFViewPrintPreviewGenerator(view, new Scaling(percentage)).GetPageSizeInfo(out pagesAcross, out pagesDown);
+                if (pagesAcross <= pagesWide && pagesDown <= pagesTall)
+                {
+                    return percentage;
+                }
+            }
+            return Scaling.Min;
+        }
+
+        /// <summary>
+        /// The printed page at this scale, and how many pages the view runs over: across, as many
+        /// as its rightmost control needs, and down, as many as the body's lowest control needs.
+        /// </summary>
+        private RFPageSizeInfo GetPageSizeInfo(out int pagesAcross, out int pagesDown)
+        {
             // A view shown nowhere is laid out at its page size, so that its parts have their
             // heights and its page colour and watermark their place.
             if (VisualTreeHelper.GetParent(_view) == null)
@@ -152,10 +187,6 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
                 _view.Measure(_view.PageSize);
                 _view.Arrange(new Rect(_view.PageSize));
             }
-
-            _header = null;
-            _body = RFViewSerializer.SerializeBodyComponents(_view);
-            _footer = null;
 
             var pageSizeInfo = new RFPageSizeInfo()
             {
@@ -170,13 +201,14 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
             double bodyBottom = _view.BodyItems.OfType<FrameworkElement>()
                 .Select(e => e.Margin.Top + e.ActualHeight).DefaultIfEmpty(0).Max();
             double scaledBodyBottom = _scaling.Scale(new Size(0, bodyBottom)).Height;
-            int pageCount = pageSizeInfo.BodyHeight > 0
+            pagesDown = pageSizeInfo.BodyHeight > 0
                 ? Math.Max(1, (int)Math.Ceiling(scaledBodyBottom / pageSizeInfo.BodyHeight))
                 : 1;
 
-            _pages = Enumerable.Range(0, pageCount)
-                .Select(i => (RFPrintPage)new RFViewPrintPage(pageSizeInfo, _view)).ToList();
-            return _pages;
+            double rightEdge = _view.Parts.SelectMany(p => p.Children.OfType<FrameworkElement>())
+                .Select(e => e.Margin.Left + e.ActualWidth).DefaultIfEmpty(0).Max();
+            pagesAcross = Math.Max(1, (int)Math.Ceiling(_scaling.Scale(new Size(rightEdge, 0)).Width / pageSizeInfo.ContentArea.Width));
+            return pageSizeInfo;
         }
 
         protected override void RenderHeader()
