@@ -1,7 +1,10 @@
 using System.Windows;
 using Microsoft.Win32;
 using VALNEVIK.Brivodex.RF.API.Core.Presentation.Windows;
+using VALNEVIK.Brivodex.RF.API.Core.Services;
 using VALNEVIK.Brivodex.RF.API.Core.ViewModels;
+using VALNEVIK.Brivodex.RF.API.Core.Views;
+using VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialogs;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Services;
 using VALNEVIK.Brivodex.RF.Core.Presentation.ViewModels;
 
@@ -46,6 +49,24 @@ namespace DesignerExample
             {
                 ((ExampleWorkspace)WorkspaceViewModel).Load(dialog.FileName);
             }
+        }
+
+        private void OnPreviewClick(object sender, RoutedEventArgs e)
+        {
+            // The preview builds the pages again when it is shown; the window lets go of it on close.
+            var window = new Window { Title = "Preview", Owner = this, Content = WorkspaceViewModel.PrintView };
+            window.ShowDialog();
+            window.Content = null;
+        }
+
+        private void OnPrintToFitClick(object sender, RoutedEventArgs e)
+        {
+            new RFPrintToFitDialog(WorkspaceViewModel.GetService(typeof(IRFCommandService)) as IRFCommandService) { Owner = this }.ShowDialog();
+        }
+
+        private void OnViewModeClick(object sender, RoutedEventArgs e)
+        {
+            ((ExampleWorkspace)WorkspaceViewModel).SetViewMode(chkViewMode.IsChecked == true ? ViewMode.View : ViewMode.Design);
         }
     }
 
