@@ -1,5 +1,6 @@
 using VALNEVIK.Brivodex.RF.API.Core.Presentation.Components;
 using VALNEVIK.Brivodex.RF.API.Core.Views;
+using VALNEVIK.Brivodex.RF.API.FormTemplates.Views;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Serialization;
 using System.Windows;
 using System.Windows.Media;
@@ -12,7 +13,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
     /// markers in design mode.
     /// </summary>
     [RFComponentSerializerProvider(typeof(RFEllipseSerializer))]
-    public class RFEllipse : Shape, IRFShapeControl
+    public class RFEllipse : Shape, IRFShapeControl, ISelectableComponent, IFormControl
     {
         #region Constructors
         public RFEllipse()

@@ -1,5 +1,6 @@
 using VALNEVIK.Brivodex.RF.API.Core.Presentation.Components;
 using VALNEVIK.Brivodex.RF.API.Core.Views;
+using VALNEVIK.Brivodex.RF.API.FormTemplates.Views;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Serialization;
 using System;
 using System.Windows;
@@ -13,7 +14,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
     /// element coordinates.
     /// </summary>
     [RFComponentSerializerProvider(typeof(RFLineSerializer))]
-    public class RFLine : Shape, IRFLineControl
+    public class RFLine : Shape, IRFLineControl, IFormControl
     {
         #region Dependency Properties
         public static readonly DependencyProperty EndPointProperty =

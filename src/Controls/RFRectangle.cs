@@ -1,5 +1,6 @@
 using VALNEVIK.Brivodex.RF.API.Core.Presentation.Components;
 using VALNEVIK.Brivodex.RF.API.Core.Views;
+using VALNEVIK.Brivodex.RF.API.FormTemplates.Views;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Serialization;
 using System.Windows;
 using System.Windows.Media;
@@ -10,7 +11,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
     /// Rectangle shape, 100 by 50 by default, that can show print-option markers in design mode.
     /// </summary>
     [RFComponentSerializerProvider(typeof(RFRectangleSerializer))]
-    public class RFRectangle : Shape, IRFShapeControl
+    public class RFRectangle : Shape, IRFShapeControl, ISelectableComponent, IFormControl
     {
         #region Constructors
         public RFRectangle()
