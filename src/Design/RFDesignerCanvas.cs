@@ -117,6 +117,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design
 
         /// <summary>
         /// A child is aligned left and top, as the move and resize thumbs expect.
+        /// A selected child that is removed leaves the selection.
         /// </summary>
         protected override void OnVisualChildrenChanged(DependencyObject visualAdded, DependencyObject visualRemoved)
         {
@@ -127,6 +128,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design
                 element.HorizontalAlignment = HorizontalAlignment.Left;
                 element.VerticalAlignment = VerticalAlignment.Top;
             }
+            var removed = visualRemoved as ISelectableComponent;
+            if (removed != null && removed.IsSelected) SelectionService.RemoveFromSelection(removed);
         }
 
         #endregion
