@@ -2043,9 +2043,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
                         if (currIndex <= highestZIndex)
                             currIndex = highestZIndex + 1;
                         break;
-                    // Every sibling below the element rises by one. The element is then lowered to
-                    // the smallest value present, so it ties with or sits under the lowest
-                    // sibling.
+                    // Every sibling below the element rises by one. The element then goes one
+                    // below the new lowest value, so it ends strictly under every sibling.
                     case RFRibbonCommandName.SendToBackCommand:
                         foreach (UIElement childElement in surface.Children.OfType<UIElement>())
                         {
@@ -2055,8 +2054,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
                             }
                         }
                         int lowestZIndex = GetLowestZindex(surface);
-                        if (currIndex > lowestZIndex)
-                            currIndex = lowestZIndex;
+                        if (currIndex >= lowestZIndex)
+                            currIndex = lowestZIndex - 1;
                         break;
                     default:
                         break;
@@ -2089,7 +2088,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
         private static int GetLowestZindex(Panel surface)
         {
             // The aggregate is seeded with 0, so the result is never above 0. When all ZIndex
-            // values are positive, send-to-back puts the element at 0.
+            // values are 0 or more, send-to-back puts the element at -1.
             return surface.Children.OfType<UIElement>().Aggregate(0, (int current, UIElement item) =>
                 Math.Min(current, Convert.ToInt32(item.GetValue(Panel.ZIndexProperty))));
         }
