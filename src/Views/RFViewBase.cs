@@ -1913,9 +1913,15 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
                         img.Width = imageSize.Width;
                         img.Height = imageSize.Height;
                         img.Source = bitmapFromFile;
-                        // The image is only handed to OnImageInserting; placing it on a surface is
-                        // left to overrides.
                         this.OnImageInserting(img);                        
+                        // After the hook the image goes on the active part as a paste does, with
+                        // an Insert undo step that removes it, and is selected.
+                        Point newPt = GetInsertionPoint(img, false);
+                        img.Margin = new Thickness(newPt.X, newPt.Y, 0, 0);
+                        var children = ActiveViewPart.Children;
+                        SelectionService.WorkSpaceViewModel.UndoMgr.CreateSimpleUndo(UndoModes.Insert, () => children.Remove(img));
+                        children.Add(img);
+                        SelectionService.SelectComponenet(img);
                     }
                 }
             }
