@@ -2519,7 +2519,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
         {
             get
             {
-                return this._activeViewPart;
+                // In design mode the body is the active part until the user works on another.
+                return this._activeViewPart ?? (this.Mode == ViewMode.Design ? this.ViewParts.Body : null);
             }
             set
             {
