@@ -35,6 +35,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
 
         private void RFContextMenuOpened(object sender, RoutedEventArgs e)
         {
+            // The DataContext is the view model of the ribbon window that holds the control or
+            // surface the menu opens on.
+            var window = PlacementTarget != null ? Window.GetWindow(PlacementTarget) : null;
+            if (window != null) DataContext = window.DataContext;
 
             // Clears the items from an earlier opening first, in case Closed did not run.
             RemoveNonStanderdItems();
@@ -67,6 +71,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
             mnuCut.Command = viewModel.CutCommand;
             mnuCopy.Command = viewModel.CopyCommand;
             mnuPaste.Command = viewModel.PasteCommand;
+            // Paste from the menu puts the control where the menu opened (GetInsertionPoint).
+            mnuPaste.CommandParameter = true;
             mnuDelete.Command = viewModel.DeleteCommand;
         }
 

@@ -8,6 +8,7 @@ using VALNEVIK.Brivodex.RF.API.Core.Presentation.Components;
 using VALNEVIK.Brivodex.RF.API.Core.Services;
 using VALNEVIK.Brivodex.RF.API.Core.Views;
 using VALNEVIK.Brivodex.RF.API.Undo;
+using VALNEVIK.Brivodex.RF.Core.Presentation.Controls;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Design.Adorners;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Services;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Views;
@@ -37,6 +38,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design
         public RFDesignerCanvas(RFViewBase view)
         {
             _view = view;
+            ContextMenu = new RFContextMenu();
         }
 
         #region Properties
@@ -118,6 +120,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design
         /// <summary>
         /// A child is aligned left and top, as the move and resize thumbs expect.
         /// A selected child that is removed leaves the selection.
+        /// An added child gets the designer's context menu, as the surface does.
         /// </summary>
         protected override void OnVisualChildrenChanged(DependencyObject visualAdded, DependencyObject visualRemoved)
         {
@@ -127,6 +130,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design
             {
                 element.HorizontalAlignment = HorizontalAlignment.Left;
                 element.VerticalAlignment = VerticalAlignment.Top;
+                if (element.ContextMenu == null) element.ContextMenu = new RFContextMenu();
             }
             var removed = visualRemoved as ISelectableComponent;
             if (removed != null && removed.IsSelected) SelectionService.RemoveFromSelection(removed);
@@ -163,6 +167,14 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design
             else if (!component.IsSelected)
             {
                 selectionService.SelectComponenet(component);
+                // The move thumb now covers the child, so a right-click opens the child's menu
+                // here, as the thumb does.
+                var element = component as FrameworkElement;
+                if (e.ChangedButton == MouseButton.Right && element != null && element.ContextMenu != null)
+                {
+                    element.ContextMenu.PlacementTarget = element;
+                    element.ContextMenu.IsOpen = true;
+                }
             }
         }
 

@@ -73,7 +73,12 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
                     var xAttribute = new XAttribute("Type", type);
                     rfControlDef.Add(xAttribute);
                 }
+                // The context menu that the design surface gives the control is left out of the
+                // markup.
+                var contextMenu = component.GetValue(System.Windows.FrameworkElement.ContextMenuProperty);
+                component.ClearValue(System.Windows.FrameworkElement.ContextMenuProperty);
                 rfControlDef.Value = System.Windows.Markup.XamlWriter.Save(component);
+                if (contextMenu != null) component.SetValue(System.Windows.FrameworkElement.ContextMenuProperty, contextMenu);
                 return rfControlDef;
             }
             catch (Exception ex)

@@ -21,6 +21,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
             }
 
             XElement imageComponent = new XElement(IMAGE_COMPONENT_NODE);
+            // As in the base serializer, the design surface's context menu is left out of the markup.
+            var contextMenu = component.ContextMenu;
+            component.ClearValue(System.Windows.FrameworkElement.ContextMenuProperty);
 
             if (component.Source is System.Windows.Media.Imaging.BitmapImage && (component.Source as System.Windows.Media.Imaging.BitmapImage).StreamSource != null)
             {
@@ -40,6 +43,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
                 string imageMarkup = System.Windows.Markup.XamlWriter.Save(component);
                 imageComponent.Value = imageMarkup;
             }
+            if (contextMenu != null) component.ContextMenu = contextMenu;
 
             rfControlDef.Add(imageComponent);
 

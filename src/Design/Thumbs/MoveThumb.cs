@@ -146,6 +146,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
 
             if (e.RightButton == MouseButtonState.Pressed && DesignerItem.ContextMenu != null)
             {
+                // Placed on the item, the menu shows the item's own entries.
+                DesignerItem.ContextMenu.PlacementTarget = DesignerItem;
                 DesignerItem.ContextMenu.IsOpen = true;
             }
 
