@@ -5,7 +5,7 @@ using VALNEVIK.Brivodex.RF.Core.Presentation.Utils;
 namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
 {
     [RFControlStyle("Styles/RFEditableLabel.xaml")]
-    public class RFEditableLabel : RFLabel
+    public class RFEditableLabel : RFLabel, IEditibaleControl
     {
         public RFEditableLabel()
         {
@@ -27,6 +27,13 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
                 SetValue(IsEditingProperty, value);
             }
         }
+
+        public virtual void OnCancel()
+        {
+            IsEditing = false;
+        }
+
+        public virtual bool CanEdit => true;
 
         #region IsEditing Property
 
