@@ -47,6 +47,11 @@ namespace DesignerExample
                 ((ExampleWorkspace)WorkspaceViewModel).Load(dialog.FileName);
             }
         }
+
+        private void OnUndoClick(object sender, RoutedEventArgs e)
+        {
+            WorkspaceViewModel.UndoMgr.Undo();
+        }
     }
 
     /// <summary>

@@ -19,5 +19,10 @@ namespace VALNEVIK.Brivodex.RF.API.Undo
         /// Forgets every recorded step.
         /// </summary>
         void Reset();
+
+        /// <summary>
+        /// Runs the last recorded step and drops it; does nothing when there is none.
+        /// </summary>
+        void Undo();
     }
 }

@@ -32,5 +32,13 @@ namespace VALNEVIK.Brivodex.RF.API.Undo
         {
             steps.Clear();
         }
+
+        public void Undo()
+        {
+            if (steps.Count > 0)
+            {
+                steps.Pop().Value();
+            }
+        }
     }
 }
