@@ -68,6 +68,11 @@ namespace DesignerExample
         {
             ((ExampleWorkspace)WorkspaceViewModel).SetViewMode(chkViewMode.IsChecked == true ? ViewMode.View : ViewMode.Design);
         }
+
+        private void OnUndoClick(object sender, RoutedEventArgs e)
+        {
+            WorkspaceViewModel.UndoMgr.Undo();
+        }
     }
 
     /// <summary>

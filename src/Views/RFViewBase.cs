@@ -1913,9 +1913,15 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
                         img.Width = imageSize.Width;
                         img.Height = imageSize.Height;
                         img.Source = bitmapFromFile;
-                        // The image is only handed to OnImageInserting; placing it on a surface is
-                        // left to overrides.
                         this.OnImageInserting(img);                        
+                        // After the hook the image goes on the active part as a paste does, with
+                        // an Insert undo step that removes it, and is selected.
+                        Point newPt = GetInsertionPoint(img, false);
+                        img.Margin = new Thickness(newPt.X, newPt.Y, 0, 0);
+                        var children = ActiveViewPart.Children;
+                        SelectionService.WorkSpaceViewModel.UndoMgr.CreateSimpleUndo(UndoModes.Insert, () => children.Remove(img));
+                        children.Add(img);
+                        SelectionService.SelectComponenet(img);
                     }
                 }
             }
@@ -2043,9 +2049,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
                         if (currIndex <= highestZIndex)
                             currIndex = highestZIndex + 1;
                         break;
-                    // Every sibling below the element rises by one. The element is then lowered to
-                    // the smallest value present, so it ties with or sits under the lowest
-                    // sibling.
+                    // Every sibling below the element rises by one. The element then goes one
+                    // below the new lowest value, so it ends strictly under every sibling.
                     case RFRibbonCommandName.SendToBackCommand:
                         foreach (UIElement childElement in surface.Children.OfType<UIElement>())
                         {
@@ -2055,8 +2060,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
                             }
                         }
                         int lowestZIndex = GetLowestZindex(surface);
-                        if (currIndex > lowestZIndex)
-                            currIndex = lowestZIndex;
+                        if (currIndex >= lowestZIndex)
+                            currIndex = lowestZIndex - 1;
                         break;
                     default:
                         break;
@@ -2089,7 +2094,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
         private static int GetLowestZindex(Panel surface)
         {
             // The aggregate is seeded with 0, so the result is never above 0. When all ZIndex
-            // values are positive, send-to-back puts the element at 0.
+            // values are 0 or more, send-to-back puts the element at -1.
             return surface.Children.OfType<UIElement>().Aggregate(0, (int current, UIElement item) =>
                 Math.Min(current, Convert.ToInt32(item.GetValue(Panel.ZIndexProperty))));
         }
@@ -2514,7 +2519,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
         {
             get
             {
-                return this._activeViewPart;
+                // In design mode the body is the active part until the user works on another.
+                return this._activeViewPart ?? (this.Mode == ViewMode.Design ? this.ViewParts.Body : null);
             }
             set
             {
