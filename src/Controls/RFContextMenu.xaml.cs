@@ -16,6 +16,11 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
 
         public FrameworkElement OwnerElement { get; set; }
 
+        /// <summary>
+        /// The mouse point on the placement target where the menu last opened.
+        /// </summary>
+        public Point OpenedAt { get; private set; }
+
         public RFContextMenu()
         {
             InitializeComponent();
@@ -39,6 +44,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
             // surface the menu opens on.
             var window = PlacementTarget != null ? Window.GetWindow(PlacementTarget) : null;
             if (window != null) DataContext = window.DataContext;
+            if (PlacementTarget != null) OpenedAt = System.Windows.Input.Mouse.GetPosition(PlacementTarget);
 
             // Clears the items from an earlier opening first, in case Closed did not run.
             RemoveNonStanderdItems();

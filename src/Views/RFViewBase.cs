@@ -2124,9 +2124,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
             RFDesignerCanvas activeSurface = this.ActiveViewPart;
             try
             {
-                ContextMenu cm = GetActiveContextMenu(activeSurface);
+                // The menu has closed when its command runs, so the point where it opened is used.
+                RFContextMenu cm = GetActiveContextMenu(activeSurface) as RFContextMenu;
                 if (cm != null && useMousePointToInsert)
-                    return cm.TranslatePoint(new Point(0.1, 0.1), activeSurface);
+                    return cm.PlacementTarget.TranslatePoint(cm.OpenedAt, activeSurface);
 
                 Thickness currThick = originalElement.Margin;
                 Point newPt = new Point(currThick.Left + 20, currThick.Top + 20);
