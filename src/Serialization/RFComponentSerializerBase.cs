@@ -73,12 +73,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
                     var xAttribute = new XAttribute("Type", type);
                     rfControlDef.Add(xAttribute);
                 }
-                // The context menu that the design surface gives the control is left out of the
-                // markup.
-                var contextMenu = component.GetValue(System.Windows.FrameworkElement.ContextMenuProperty);
-                component.ClearValue(System.Windows.FrameworkElement.ContextMenuProperty);
-                rfControlDef.Value = System.Windows.Markup.XamlWriter.Save(component);
-                if (contextMenu != null) component.SetValue(System.Windows.FrameworkElement.ContextMenuProperty, contextMenu);
+                rfControlDef.Value = SaveMarkup(component);
                 return rfControlDef;
             }
             catch (Exception ex)
@@ -86,6 +81,18 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
                 RFLogger.LogError(ex);
                 return null;
             }
+        }
+
+        /// <summary>
+        /// The control's markup, without the context menu that the design surface gives it.
+        /// </summary>
+        protected static string SaveMarkup(System.Windows.UIElement component)
+        {
+            var contextMenu = component.GetValue(System.Windows.FrameworkElement.ContextMenuProperty);
+            component.ClearValue(System.Windows.FrameworkElement.ContextMenuProperty);
+            string markup = System.Windows.Markup.XamlWriter.Save(component);
+            if (contextMenu != null) component.SetValue(System.Windows.FrameworkElement.ContextMenuProperty, contextMenu);
+            return markup;
         }
 
         public virtual T Deserialize(XElement serializedData)

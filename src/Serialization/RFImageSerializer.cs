@@ -21,9 +21,6 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
             }
 
             XElement imageComponent = new XElement(IMAGE_COMPONENT_NODE);
-            // As in the base serializer, the design surface's context menu is left out of the markup.
-            var contextMenu = component.ContextMenu;
-            component.ClearValue(System.Windows.FrameworkElement.ContextMenuProperty);
 
             if (component.Source is System.Windows.Media.Imaging.BitmapImage && (component.Source as System.Windows.Media.Imaging.BitmapImage).StreamSource != null)
             {
@@ -33,17 +30,16 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 
                 var innerSource = component.Source;
                 component.Source = null;
-                string imageMarkup = System.Windows.Markup.XamlWriter.Save(component);
+                string imageMarkup = SaveMarkup(component);
                 component.Source = innerSource;
 
                 imageComponent.Value = imageMarkup;
             }
             else if (component.Source != null && (component.Source is System.Windows.Media.Imaging.BitmapFrame))
             {
-                string imageMarkup = System.Windows.Markup.XamlWriter.Save(component);
+                string imageMarkup = SaveMarkup(component);
                 imageComponent.Value = imageMarkup;
             }
-            if (contextMenu != null) component.ContextMenu = contextMenu;
 
             rfControlDef.Add(imageComponent);
 
