@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -238,7 +239,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 
                 var fs = new MemoryStream(target);
                 fs.Position = 0;
-                var bf = new BinaryFormatter();
+                var bf = new BinaryFormatter { Binder = new DataParametersBinder() };
 
                 return bf.Deserialize(fs);
             }
@@ -246,6 +247,28 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
             {
                 RFLogger.LogError(ex);
                 return null;
+            }
+        }
+
+        /// <summary>
+        /// Admits only what RFViewSerializer writes for the data parameters: the collection, its
+        /// key comparer and entries, and plain values (primitives and strings need no binding);
+        /// any other type stops the read.
+        /// </summary>
+        private sealed class DataParametersBinder : SerializationBinder
+        {
+            private static readonly HashSet<Type> SavedTypes = new HashSet<Type>
+            {
+                EqualityComparer<string>.Default.GetType(), typeof(KeyValuePair<string, object>),
+                typeof(KeyValuePair<string, object>[]), typeof(Guid), typeof(DateTimeOffset)
+            };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = RFTypeResolver.GetType(typeName + ", " + assemblyName, false);
+                if (type != null && (typeof(RFDataParameterCollection).IsAssignableFrom(type) || SavedTypes.Contains(type) || type.IsEnum))
+                    return type;
+                throw new SerializationException("Data parameters cannot hold " + typeName);
             }
         }
     }
