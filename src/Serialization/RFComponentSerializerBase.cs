@@ -101,7 +101,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
             {
                 if(serializedData != null)
                 {
-                    return System.Windows.Markup.XamlReader.Parse(serializedData.Value) as T;                    
+                    return RFLayoutMarkup.Parse(serializedData.Value) as T;                    
                 }
                 else
                 {

@@ -53,7 +53,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
                 XElement imageComponent = serializedData.Element(IMAGE_COMPONENT_NODE);
                 if (imageComponent != null)
                 {
-                    var deserializedObject = System.Windows.Markup.XamlReader.Parse(imageComponent.Value);
+                    var deserializedObject = RFLayoutMarkup.Parse(imageComponent.Value);
                     RFImage RFImage = deserializedObject as RFImage;
                     if (RFImage != null)
                     {

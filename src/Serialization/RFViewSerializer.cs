@@ -487,7 +487,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
                     XElement pOrientation = viewDefNode.Element("PageOrientation");
                     if ((pOrientation != null) && (!String.IsNullOrEmpty(pOrientation.Value)))
                     {
-                        PageOrientation p = (PageOrientation)XamlReader.Parse(pOrientation.Value);
+                        PageOrientation p = (PageOrientation)RFLayoutMarkup.Parse(pOrientation.Value);
                         view.Orientation = p;
                     }
 
@@ -495,7 +495,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
                     XElement pMargin = viewDefNode.Element("PageMargin");
                     if ((pMargin != null) && (!String.IsNullOrEmpty(pMargin.Value)))
                     {
-                        Thickness p = (Thickness)XamlReader.Parse(pMargin.Value);
+                        Thickness p = (Thickness)RFLayoutMarkup.Parse(pMargin.Value);
                         view.PageMargin = p;
                     }
 
@@ -503,7 +503,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
                     XElement pPageColor = viewDefNode.Element("PageColor");
                     if (pPageColor != null)
                     {
-                        object color = XamlReader.Parse(pPageColor.Value);
+                        object color = RFLayoutMarkup.Parse(pPageColor.Value);
 
                         if ((color != null) && (color is Brush))
                         {
@@ -532,7 +532,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
                                 }
                                 else if (typewMrk == typeof(RFTextWatermark))
                                 {
-                                    object obj = XamlReader.Parse(rfWtrmk.Value);
+                                    object obj = RFLayoutMarkup.Parse(rfWtrmk.Value);
                                     if ((obj != null) && (obj is RFWatermark))
                                     {
                                         view.Watermark = (obj as RFWatermark);
