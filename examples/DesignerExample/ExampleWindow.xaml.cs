@@ -47,7 +47,15 @@ namespace DesignerExample
             var dialog = new OpenFileDialog { Filter = LayoutFilter, InitialDirectory = RFApplicationService.LocalMachineCustomFormsPath };
             if (dialog.ShowDialog(this) == true)
             {
-                ((ExampleWorkspace)WorkspaceViewModel).Load(dialog.FileName);
+                // A file that does not load (another workspace's, or unreadable) throws after the log.
+                try
+                {
+                    ((ExampleWorkspace)WorkspaceViewModel).Load(dialog.FileName);
+                }
+                catch (System.Exception ex)
+                {
+                    MessageBox.Show(this, ex.Message, Title);
+                }
             }
         }
 

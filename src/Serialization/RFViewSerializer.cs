@@ -429,6 +429,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 			catch(Exception ex)
 			{
 				RFLogger.LogError(ex);
+				throw;
 			}
 		}
 
