@@ -35,8 +35,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 
                 imageComponent.Value = imageMarkup;
             }
-            else if (component.Source != null && (component.Source is System.Windows.Media.Imaging.BitmapFrame))
+            else
             {
+                // Any other source (a URI bitmap or frame), or none, is kept in the control's markup.
                 string imageMarkup = SaveMarkup(component);
                 imageComponent.Value = imageMarkup;
             }
@@ -51,7 +52,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
             if (serializedData != null)
             {
                 XElement imageComponent = serializedData.Element(IMAGE_COMPONENT_NODE);
-                if (imageComponent != null)
+                // Files written before every image got its markup may hold an empty image node.
+                if (imageComponent != null && !string.IsNullOrEmpty(imageComponent.Value))
                 {
                     var deserializedObject = RFLayoutMarkup.Parse(imageComponent.Value);
                     RFImage RFImage = deserializedObject as RFImage;
