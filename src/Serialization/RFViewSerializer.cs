@@ -903,7 +903,14 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 				{
 					foreach (UIElement item in footerItems)
 					{
-						grid.Children.Add(item);
+						if (item == null)
+						{
+							_logger.Warning("\"Cloned footer items contains null value.\" at {0}", new StackTrace().GetFrame(0).GetMethod());
+						}
+						else
+						{
+							grid.Children.Add(item);
+						}
 					}
 				}
 
