@@ -44,7 +44,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
         /// <param name="filePath">A file path containing the workspace definition</param>
         public virtual void Load(string filePath)
         {
-            using (Stream stream = File.Open(filePath, FileMode.Open))
+            using (Stream stream = File.OpenRead(filePath))
             {
                 Load(stream);
             }
@@ -52,7 +52,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 
         public virtual void LoadDefinitionOnly(string filePath)
         {
-            using (Stream stream = File.Open(filePath, FileMode.Open))
+            using (Stream stream = File.OpenRead(filePath))
             {
                 LoadDefinitionOnly(stream);
             }
