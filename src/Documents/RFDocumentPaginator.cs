@@ -175,6 +175,11 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Documents
             if (footerPP != null)
             {
                 DrawingVisual footerVisual = footerPP.GetPage(0).Visual as DrawingVisual;
+                // The footer is laid out at the top of its own page, so it is moved down until its
+                // content ends as far above the page bottom as it starts below the top.
+                Rect footerBounds = footerVisual != null ? footerVisual.DescendantBounds : Rect.Empty;
+                if (!footerBounds.IsEmpty)
+                    footerVisual.Offset = new Vector(0, PageSize.Height - footerBounds.Bottom - footerBounds.Top);
                 visual.Children.Add(footerVisual);
             }
 
