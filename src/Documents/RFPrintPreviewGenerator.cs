@@ -63,7 +63,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Documents
             Document.DocumentPaginator.PageSize = byThisSize.Value;
 
             // convert each print page to an indivual page with a fixed page
-            foreach (var rfPrintPage in this.Pages)
+            foreach (var rfPrintPage in this.Pages ?? Enumerable.Empty<RFPrintPage>())
             {
                 // print page container
                 PageContent pageContent = new PageContent();
