@@ -14,10 +14,12 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
         {
             try
             {
-                var imageObj = System.Drawing.Image.FromFile(imageFilePath);
-                MemoryStream stream = new MemoryStream();
-                imageObj.Save(stream, imageObj.RawFormat);
-                return stream;
+                using (var imageObj = System.Drawing.Image.FromFile(imageFilePath))
+                {
+                    MemoryStream stream = new MemoryStream();
+                    imageObj.Save(stream, imageObj.RawFormat);
+                    return stream;
+                }
             }
             catch (RFException rfEx)
             {
@@ -64,8 +66,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 
         public static BitmapImage GetBitmapImagefromFile(string imageFilePath)
         {
-            var imageObj = System.Drawing.Image.FromFile(imageFilePath);
-            return ImageToBitmapImage(imageObj);
+            using (var imageObj = System.Drawing.Image.FromFile(imageFilePath))
+            {
+                return ImageToBitmapImage(imageObj);
+            }
         }
 
         public static BitmapImage ImageToBitmapImage(Image image)
