@@ -16,12 +16,12 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Utils
         }
 
         /// <summary>
-        /// OpenWrite does not truncate, so a shorter style written over a longer file leaves the
-        /// old bytes behind the new ones.
+        /// The file is created anew, so a shorter style written over a longer file leaves none of
+        /// the old bytes behind.
         /// </summary>
         public void SaveStyleToFile( Style style , string fileName )
         {
-            using(var opt = File.OpenWrite(fileName))
+            using(var opt = File.Create(fileName))
             {
                 SaveStyle( style , opt );
                 opt.Close();
