@@ -30,7 +30,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Utils
 
         public static void Register( Type searchUpToParent , PropertyChangedCallback propertyChangeCallback )
         {
-            Register( searchUpToParent , propertyChangeCallback , OnCoerceValue );
+            Register( searchUpToParent , propertyChangeCallback , null );
         }
         /// <summary>
         /// Walks from T up through its base types, stopping after searchUpToParent; if that type is
@@ -64,7 +64,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Utils
 
         public static void RegisterProperty( DependencyProperty property , PropertyChangedCallback propertyChangeCallback )
         {
-            RegisterProperty( property, propertyChangeCallback,OnCoerceValue );
+            RegisterProperty( property, propertyChangeCallback, null );
         }
         public static void RegisterProperty( DependencyProperty property, PropertyChangedCallback propertyChangeCallback, CoerceValueCallback coerceValueCallback )
         {
@@ -142,7 +142,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Utils
         }
 
         /// <summary>
-        /// The default coercion returns the value unchanged.
+        /// Returns the value unchanged. The overloads without a coercion do not pass it, since a
+        /// coercion given to OverrideMetadata replaces the base type's.
         /// </summary>
         private static object OnCoerceValue( DependencyObject dObj , object obj )
         {                        
