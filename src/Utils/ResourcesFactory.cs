@@ -73,9 +73,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Utils
                     {
                         style = uResources[ controlType ] as Style;
                     }
-                    // This check is not an else branch, so when both keys exist the "Name.Style"
-                    // entry wins over the type key.
-                    if ( uResources.Contains( generalKey ) )
+                    else if ( uResources.Contains( generalKey ) )
                     {
                         style = uResources[ generalKey ] as Style;
                     }
