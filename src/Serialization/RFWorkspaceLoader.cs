@@ -259,7 +259,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
         {
             private static readonly HashSet<Type> SavedTypes = new HashSet<Type>
             {
-                EqualityComparer<string>.Default.GetType(), typeof(KeyValuePair<string, object>),
+                typeof(IEqualityComparer<string>), EqualityComparer<string>.Default.GetType(), typeof(KeyValuePair<string, object>),
                 typeof(KeyValuePair<string, object>[]), typeof(Guid), typeof(DateTimeOffset)
             };
 
