@@ -252,8 +252,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 
         /// <summary>
         /// Admits only what RFViewSerializer writes for the data parameters: the collection, its
-        /// key comparer and entries, and plain values (primitives and strings need no binding);
-        /// any other type stops the read.
+        /// key comparer and entries, and plain values (Guid, DateTimeOffset, enums of loaded
+        /// assemblies; primitives and strings need no binding). Any other type stops the read.
         /// </summary>
         private sealed class DataParametersBinder : SerializationBinder
         {
