@@ -429,6 +429,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 			catch(Exception ex)
 			{
 				RFLogger.LogError(ex);
+				throw;
 			}
 		}
 
@@ -487,7 +488,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
                     XElement pOrientation = viewDefNode.Element("PageOrientation");
                     if ((pOrientation != null) && (!String.IsNullOrEmpty(pOrientation.Value)))
                     {
-                        PageOrientation p = (PageOrientation)XamlReader.Parse(pOrientation.Value);
+                        PageOrientation p = (PageOrientation)RFLayoutMarkup.Parse(pOrientation.Value);
                         view.Orientation = p;
                     }
 
@@ -495,7 +496,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
                     XElement pMargin = viewDefNode.Element("PageMargin");
                     if ((pMargin != null) && (!String.IsNullOrEmpty(pMargin.Value)))
                     {
-                        Thickness p = (Thickness)XamlReader.Parse(pMargin.Value);
+                        Thickness p = (Thickness)RFLayoutMarkup.Parse(pMargin.Value);
                         view.PageMargin = p;
                     }
 
@@ -503,7 +504,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
                     XElement pPageColor = viewDefNode.Element("PageColor");
                     if (pPageColor != null)
                     {
-                        object color = XamlReader.Parse(pPageColor.Value);
+                        object color = RFLayoutMarkup.Parse(pPageColor.Value);
 
                         if ((color != null) && (color is Brush))
                         {
@@ -532,7 +533,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
                                 }
                                 else if (typewMrk == typeof(RFTextWatermark))
                                 {
-                                    object obj = XamlReader.Parse(rfWtrmk.Value);
+                                    object obj = RFLayoutMarkup.Parse(rfWtrmk.Value);
                                     if ((obj != null) && (obj is RFWatermark))
                                     {
                                         view.Watermark = (obj as RFWatermark);
@@ -902,7 +903,14 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 				{
 					foreach (UIElement item in footerItems)
 					{
-						grid.Children.Add(item);
+						if (item == null)
+						{
+							_logger.Warning("\"Cloned footer items contains null value.\" at {0}", new StackTrace().GetFrame(0).GetMethod());
+						}
+						else
+						{
+							grid.Children.Add(item);
+						}
 					}
 				}
 
