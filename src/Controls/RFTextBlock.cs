@@ -145,6 +145,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
                 //if the formatted text is taller than the height, reduce the font size
                 if(formattedText.Height > Height & scaleDownAllowed)
                 {
+                    // A size found too tall is never grown back to, so Both cannot swing between
+                    // two sizes.
+                    scaleUpAllowed = false;
                     if (fontsize > 1)
                     {
                         // The size never drops below 1; once it reaches 1 the search stops, even
