@@ -235,9 +235,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.Base
         private void Sort(string sortBy, ListSortDirection direction)
         {
             // Clearing before adding keeps exactly one sort level. The recorded direction is what
-            // the next click toggles from.
+            // the next click toggles from. Items is the list's own view, there with or without an
+            // items source, and passes its sorting on to one set later.
             lastDirection = direction;
-            ICollectionView dataView = CollectionViewSource.GetDefaultView(ItemsSource);
+            ICollectionView dataView = Items;
             dataView.SortDescriptions.Clear();
             SortDescription sd = new SortDescription(sortBy, direction);
             dataView.SortDescriptions.Add(sd);
