@@ -121,6 +121,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.Base
                     {
                         column.HeaderTemplate = TryFindResource(ColumnHeaderSortedAscendingTemplate) as DataTemplate;
                     }
+                    else
+                    {
+                        column.HeaderTemplate = StyleTemplateAsc;
+                    }
                     // The first row is selected only when a default sort column exists.
                     SelectedIndex = 0;
                 }
