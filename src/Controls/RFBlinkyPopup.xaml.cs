@@ -335,8 +335,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
         /// <returns>Total measurement of the control (desired drawing size).</returns>
         protected override Size MeasureOverride(Size constraint)
         {
-            // Initially, measure the size using the constraint
-            Size size = constraint;
+            // The size starts empty, so only the text sizes make it up, not the constraint
+            Size size = new Size();
             // Each text block is measured with unbounded space; the widest sets the width and the
             // heights are added.
             Size childSize = AdjustSize(tbTitle);
@@ -395,7 +395,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
         }
 
         /// <summary>
-        /// NaN and infinity count as 0, so an unbounded constraint adds nothing to the sum.
+        /// NaN and infinity count as 0, so an unbounded size adds nothing to the sum.
         /// </summary>
         private double AutoFix(double value)
         {
