@@ -218,11 +218,11 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
 
             if (myWidth > parent.ActualWidth)
             {
-                Width = ActualWidth;
+                Width = parent.ActualWidth;
             }
             if (myHeight > parent.ActualHeight)
             {
-                Height = ActualHeight;
+                Height = parent.ActualHeight;
             }
 
             // For example, Width 200 with ActualWidth 150 moves the left margin 50 to the right,
