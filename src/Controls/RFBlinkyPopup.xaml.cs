@@ -198,13 +198,13 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
         /// </summary>
         private static void OnFooterMessageChanged(DependencyObject dObj, DependencyPropertyChangedEventArgs e)
         {
-            if (dObj != null && dObj is RFBlinkyPopup && e.NewValue != null)
+            if (dObj != null && dObj is RFBlinkyPopup)
             {
                 RFBlinkyPopup blinkyPopup = (dObj as RFBlinkyPopup);
-                blinkyPopup.tbFooter.Text = e.NewValue.ToString();
+                blinkyPopup.tbFooter.Text = e.NewValue as string;
                 
                 
-                if (string.IsNullOrEmpty(e.NewValue.ToString()))
+                if (string.IsNullOrEmpty(e.NewValue as string))
                 {
                     blinkyPopup.tbFooter.Visibility = Visibility.Collapsed;
                 }
