@@ -142,6 +142,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
             // An empty footer is collapsed so it takes no space below the content.
             if (string.IsNullOrEmpty(e.NewValue.ToString()))
                 ctrl.Footer.Visibility = Visibility.Collapsed;
+            else
+                ctrl.Footer.Visibility = Visibility.Visible;
         }
 
         /// <summary>
