@@ -162,12 +162,14 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
                     newText += Convert.ToString(" ");
                     break;
                 default:
-                    // Letter and digit virtual-key codes equal their uppercase characters. Codes
-                    // of 32 and above that are not letters or digits are swallowed.
+                    // Letter and digit virtual-key codes equal their uppercase characters, and
+                    // number-pad digits give their digit. Codes from 0x60 up (number-pad operators,
+                    // function and OEM keys) are no characters here. Codes of 32 and above that
+                    // are not letters or digits are swallowed.
                     var ch = KeyInterop.VirtualKeyFromKey(e.Key);
                     if (ch >= 32)
                     {
-                        var keyChar = (char)ch;
+                        var keyChar = e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9 ? (char)('0' + (e.Key - Key.NumPad0)) : ch < 0x60 ? (char)ch : '\0';
                         if (char.IsLetterOrDigit(keyChar))
                         {
                             newText += keyChar.ToString();
