@@ -115,8 +115,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
         {
             this._selectAll = false;
             // Typed text is committed on focus loss. Text that does not parse leaves SelectedDate
-            // unchanged.
+            // unchanged. The caller's ValidateOnLostFocus then runs on the committed date.
             this.SetDateFormText();
+            this.ValidateOnLostFocus?.Invoke();
         }
 
         private void SetDateFormText()
