@@ -249,8 +249,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
         /// <param name="e">Event argument</param>
         protected override void OnClosing(CancelEventArgs e)
         {
-            // Clean-up runs only when nothing earlier has cancelled the close. A handler that
-            // cancels after base.OnClosing still finds the workspace already cleaned.
+            // base.OnClosing raises Closing first, so clean-up runs only when no override or
+            // Closing handler has cancelled the close.
+            base.OnClosing(e);
+
             if (e.Cancel == false)
             {
                 // The DataContext is cleared before the workspace objects are cleaned, so bindings
@@ -263,8 +265,6 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
                     this.WorkspaceViewModel = null;
                 }
             }
-
-            base.OnClosing(e);
         }
 
         /// <summary>
