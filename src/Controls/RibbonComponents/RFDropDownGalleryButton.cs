@@ -61,11 +61,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
                 if (win != null)
                 {
                     win.Closing += new CancelEventHandler(OnWindowClosing);
+                    // Set only when a window is found, so a button first loaded outside a window
+                    // attaches the Closing handler on a later Loaded.
+                    _hasWindowFound = true;
                 }
-
-                // Set even when no window is found, so a button first loaded outside a window
-                // never attaches a Closing handler.
-                _hasWindowFound = true;
             }
         }
 
@@ -77,17 +76,17 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
         /// <param name="e">Cancel events</param>
         private void OnWindowClosing(object sender, CancelEventArgs e)
         {
-            // A cancelled close keeps the gallery intact. The handler is still detached, so a
-            // later close does not clean up.
+            // A cancelled close keeps the gallery intact and the handler attached, so a later
+            // close still cleans up.
             if (!e.Cancel)
             {
                 this.CleanObjects();
-            }
 
-            Window win = sender as Window;
-            if (win != null)
-            {
-                win.Closing -= new CancelEventHandler(OnWindowClosing);
+                Window win = sender as Window;
+                if (win != null)
+                {
+                    win.Closing -= new CancelEventHandler(OnWindowClosing);
+                }
             }
         }
 
