@@ -76,13 +76,13 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
         }
 
         /// <summary>
-        /// Lets through only single numeric characters; the decimal point and minus sign are
-        /// filtered in the key-down handler instead.
+        /// Lets through only single numeric characters, the decimal point and the minus sign; the
+        /// last two are filtered in the key-down handler.
         /// </summary>
         private static void OnPreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             var enabled = false;
-            if (e.Text != null && e.Text.Length == 1 && Char.IsNumber(e.Text, 0))
+            if (e.Text != null && e.Text.Length == 1 && (Char.IsNumber(e.Text, 0) || e.Text == "." || e.Text == "-"))
             {
                 enabled = true;
             }
@@ -375,7 +375,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
         private void OnPreviewKeyDown(object sender, KeyEventArgs e)
         {
             // The flag set here makes CurrentValue skip its print-scale command; the command then
-            // runs from the key-up handler.
+            // runs from the key-up handler. It is cleared after the key, so a value already at its
+            // limit does not leave it set for a later spin-button change.
             if (e.Key == Key.Up || e.Key == Key.Down || e.Key == Key.PageDown || e.Key == Key.PageUp)
             {
                 e.Handled = true;
@@ -385,6 +386,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
                 double stepSize = GetStepSize();
                 if (e.Key == Key.Up) IncreaseValue(stepSize);
                 if (e.Key == Key.Down) DecreaseValue(stepSize);
+                SkipTriggerAsRepeatingKeyPressed = false;
                 return;
             }
 
