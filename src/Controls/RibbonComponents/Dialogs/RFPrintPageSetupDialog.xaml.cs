@@ -64,10 +64,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
             var context = DataContext as PageSetupInfo;
             if (context == null) return;
             // Reselects the combo entry whose media name matches the new context; leaves nothing
-            // selected when the context has no listed size.
+            // selected when the context has no media size or no listed size.
             cmbPaperSizes.SelectedItem = cmbPaperSizes.Items.OfType<KeyValuePair<string, System.Printing.PageMediaSize>>()
                                                 .FirstOrDefault(
-                                                    i => i.Value.PageMediaSizeName == context.MediaSize.PageMediaSizeName);
+                                                    i => context.MediaSize != null && i.Value.PageMediaSizeName == context.MediaSize.PageMediaSizeName);
         }
 
         private void OnPageSizeSpinnerValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
