@@ -155,6 +155,12 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
                         item.SetBinding(
                             ButtonBase.CommandProperty,
                             new Binding("Command") { Source = this });
+
+                        // The clicked item itself is then passed to the command.
+                        if (this.UseItemAsCommandParameter)
+                        {
+                            item.CommandParameter = item;
+                        }
                     }
 
                     item.Margin = new Thickness(2);
