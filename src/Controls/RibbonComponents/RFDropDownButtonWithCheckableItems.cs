@@ -4,6 +4,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
     using System;
     using System.Collections.ObjectModel;
     using System.Collections.Specialized;
+    using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Controls.Primitives;
@@ -132,9 +133,23 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
         /// <param name="e">Event argument.</param>
         private void _itemCollection_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // Only additions are mirrored. Removing, replacing or clearing ItemCollection leaves
-            // the items in the panel.
-            if (e.Action != NotifyCollectionChangedAction.Add)
+            // Clearing ItemCollection empties the panel; removed or replaced items leave it, and
+            // added ones are appended to it.
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                PART_stackPanel.Children.Clear();
+                return;
+            }
+
+            if (e.OldItems != null)
+            {
+                foreach (var oldItem in e.OldItems.OfType<UIElement>())
+                {
+                    PART_stackPanel.Children.Remove(oldItem);
+                }
+            }
+
+            if (e.NewItems == null)
             {
                 return;
             }
