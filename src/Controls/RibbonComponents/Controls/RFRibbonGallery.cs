@@ -69,6 +69,13 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Contr
 				var handler = new EventHandler(item.OnCanExecuteChanged);
 				item._canExecuteChangedHandler = handler;
 				newCommand.CanExecuteChanged += handler;
+				// Takes the new command's state at once, not only on its next CanExecuteChanged.
+				item.IsEnabled = newCommand.CanExecute(item.CommandParameter);
+			}
+			else
+			{
+				// A cleared command no longer disables the control.
+				item.ClearValue(IsEnabledProperty);
 			}
 		}
 
