@@ -28,6 +28,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Contr
 		private Object _lastSelectedItem;
 		private string _lastValidText;
 		private bool _supressTextChanged;
+		private bool _textChecked;
 
 		#endregion
 
@@ -177,14 +178,20 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Contr
 			base.OnPreviewKeyDown(e);
 
 			if (e.Key == Key.Return || e.Key == Key.Tab)
+			{
 				CheckText();
+				// The focus loss that follows does not check, and send, the same text again.
+				_textChecked = true;
+			}
 		}
 
 		protected override void OnLostFocus(RoutedEventArgs e)
 		{
 			base.OnLostFocus(e);
 
-			CheckText();
+			if (!_textChecked)
+				CheckText();
+			_textChecked = false;
 		}
 
 		/// <summary>
@@ -232,6 +239,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Contr
 		protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
 		{
 			base.OnPropertyChanged(e);
+
+			// Changed text is checked again on the next focus loss.
+			if (e.Property == TextProperty)
+				_textChecked = false;
 
 			// Reformatting runs only for user text changes when AllowNonItemValue is set and no
 			// change is already being applied.
