@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -255,16 +256,19 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Contr
 				if (ItemType == RibbonComboBoxItemType.Numeric || ItemType == RibbonComboBoxItemType.Currency)
 				{
 					Double temp;
-					// Text that does not parse leaves temp at 0, so it is cleared below.
-					Double.TryParse(Text, out temp);
+					// Currency text is read with its currency symbol; text that does not parse is
+					// cleared below.
+					var parsed = Double.TryParse(Text, ItemType == RibbonComboBoxItemType.Currency ? NumberStyles.Currency : NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out temp);
 
-					// Zero, negative values and values above MaxValue clear the text. With format
-					// "0.#", 12.34 becomes "12.3" and 5 becomes "5"; "C2" uses the current
+					// Negative values and values above MaxValue clear the text. The text is
+					// reformatted only when the format would round it, so "0", "12." and "12.3"
+					// stay as typed; with format "0.#", 12.34 becomes "12.3"; "C2" uses the current
 					// culture's currency format.
-					if (temp > 0 && temp <= MaxValue)
+					if (parsed && temp >= 0 && temp <= MaxValue)
 					{
 						var format = ItemType == RibbonComboBoxItemType.Numeric ? "0.#" : "C2";
-						Text = temp.ToString(format);
+						if (Math.Round(temp, ItemType == RibbonComboBoxItemType.Numeric ? 1 : 2) != temp)
+							Text = temp.ToString(format);
 					}
 					else
 						Text = String.Empty;
