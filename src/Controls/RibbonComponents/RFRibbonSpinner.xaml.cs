@@ -40,6 +40,13 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
             if (args.NewValue is ICommand)
             {
                 ((ICommand) args.NewValue).CanExecuteChanged += commandSource.OnCanExecuteChanged;
+                // Takes the new command's state at once, not only on its next CanExecuteChanged.
+                commandSource.IsEnabled = ((ICommand) args.NewValue).CanExecute(null);
+            }
+            else
+            {
+                // A cleared command no longer disables the spinner.
+                commandSource.ClearValue(IsEnabledProperty);
             }
         }
 

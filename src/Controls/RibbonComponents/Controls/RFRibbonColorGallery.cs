@@ -96,7 +96,16 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Contr
 				oldCommand.CanExecuteChanged -= item.OnCanExecuteChanged;
 
 			if (args.NewValue is ICommand newCommand)
+			{
 				newCommand.CanExecuteChanged += item.OnCanExecuteChanged;
+				// Takes the new command's state at once, not only on its next CanExecuteChanged.
+				item.IsEnabled = newCommand.CanExecute(item.CommandParameter);
+			}
+			else
+			{
+				// A cleared command no longer disables the gallery.
+				item.ClearValue(IsEnabledProperty);
+			}
 		}
 
 		private void OnCanExecuteChanged(object sender, EventArgs e)
