@@ -80,7 +80,13 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
             try
             {
                 var dialog = new PrintDialog();
-                return dialog.PrintQueue != null? dialog.PrintQueue.GetPrintCapabilities(): null;
+                // The dialog opens a new queue and print server on each call; both are released
+                // once the capabilities are read.
+                using (var queue = dialog.PrintQueue)
+                using (queue != null ? queue.HostingPrintServer : null)
+                {
+                    return queue != null? queue.GetPrintCapabilities(): null;
+                }
             }
             catch(Exception ex)
             {
