@@ -22,19 +22,19 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Adorners
         public ComponentResizeRotateAdorner(RFComponentDesignHost designerItem)
             : base(designerItem)
         {
-            // With NaN (auto) width or height, visuals and chrome stay null, so
-            // VisualChildrenCount, arranging and GetVisualChild would all fail on this adorner.
+            // With NaN (auto) width or height, chrome stays null and the adorner has no child.
+            visuals = new VisualCollection(this);
             if ((!double.IsNaN(designerItem.Width)) && (!double.IsNaN(designerItem.Height)))
             {
                 SnapsToDevicePixels = true;
                 chrome = new ComponentResizeRotateChrome { DataContext = designerItem };
-                visuals = new VisualCollection(this) { chrome };
+                visuals.Add(chrome);
             }
         }
 
         protected override Size ArrangeOverride(Size arrangeBounds)
         {
-            chrome.Arrange(new Rect(arrangeBounds));
+            if (chrome != null) chrome.Arrange(new Rect(arrangeBounds));
             return arrangeBounds;
         }
 
