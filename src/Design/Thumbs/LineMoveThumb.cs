@@ -189,14 +189,15 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                 {
                     double newStartX = lineElement.StartPoint.X + e.HorizontalChange;
                     double newStartY = lineElement.StartPoint.Y + e.VerticalChange;
-                    // A coordinate whose new value would be 0 or less keeps its old value, per
-                    // axis and per point. Near the edge one point can stop while the other moves,
-                    // which changes the line's shape.
-                    lineElement.StartPoint = new Point(newStartX > 0 ? newStartX : lineElement.StartPoint.X, newStartY > 0 ? newStartY : lineElement.StartPoint.Y);
+                    // An axis on which either point's new value would be 0 or less keeps both
+                    // points' old values, so near the edge the line stops whole and keeps its shape.
+                    bool moveX = System.Math.Min(lineElement.StartPoint.X, lineElement.EndPoint.X) + e.HorizontalChange > 0;
+                    bool moveY = System.Math.Min(lineElement.StartPoint.Y, lineElement.EndPoint.Y) + e.VerticalChange > 0;
+                    lineElement.StartPoint = new Point(moveX ? newStartX : lineElement.StartPoint.X, moveY ? newStartY : lineElement.StartPoint.Y);
 
                     double newEndX = lineElement.EndPoint.X + e.HorizontalChange;
                     double newEndY = lineElement.EndPoint.Y + e.VerticalChange;
-                    lineElement.EndPoint = new Point(newEndX > 0 ? newEndX : lineElement.EndPoint.X, newEndY > 0 ? newEndY : lineElement.EndPoint.Y);
+                    lineElement.EndPoint = new Point(moveX ? newEndX : lineElement.EndPoint.X, moveY ? newEndY : lineElement.EndPoint.Y);
                     designerItem.InvalidateMeasure();
                     designerItem.InvalidateVisual();
                 }
