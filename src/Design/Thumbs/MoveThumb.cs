@@ -304,10 +304,6 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                 {
                     IEnumerable<ISelectableComponent> selectedComponents = designerCanvas.SelectionService.SelectedComponents();
 
-                    // changePoint is reassigned inside the loop for rotated controls and is not
-                    // reset. A control after a rotated one uses the rotated delta.
-                    Point changePoint = new Point(e.HorizontalChange, e.VerticalChange);
-
                     List<Tuple<FrameworkElement, Thickness, bool, bool>> controlsToMove = new List<Tuple<FrameworkElement, Thickness, bool, bool>>();
 
 
@@ -329,6 +325,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
 
                             bool updateLeftMargin = false;
                             bool updateTopMargin = false;
+
+                            // Each control starts from the drag's own delta, so a control after a
+                            // rotated one does not take the rotated delta.
+                            Point changePoint = new Point(e.HorizontalChange, e.VerticalChange);
 
                             // honour the visual rotation transformations
                             var rotation = control.RenderTransform as RotateTransform;
