@@ -534,24 +534,22 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                     var top = Math.IEEERemainder(m.Top, snappingGridSize);
                     var left = Math.IEEERemainder(m.Left, snappingGridSize);
 
-                    // The snapped margin keeps only Left and Top. Right and Bottom are set to
-                    // zero.
-                    m = new Thickness(m.Left - left, m.Top - top, 0, 0f);
+                    // Only Left and Top are snapped; Right and Bottom keep their values.
+                    m = new Thickness(m.Left - left, m.Top - top, m.Right, m.Bottom);
                 }
 
                 if (xDirection)
                 {
-                    // Every write here sets Right and Bottom to zero. For Right- or Bottom-aligned
-                    // controls, the shifted Right or Bottom value is therefore never applied; only
-                    // Left and Top are written.
-                    c.Item1.Margin = new Thickness(m.Left, c.Item1.Margin.Top, 0, 0);
+                    // Left and Right are written on this axis, so a Right-aligned control moves by
+                    // its shifted Right margin; Top and Bottom keep their values.
+                    c.Item1.Margin = new Thickness(m.Left, c.Item1.Margin.Top, m.Right, c.Item1.Margin.Bottom);
                 }
                     
                 if (yDirection)
                 {
-                    // This reads Margin.Left back after the x write above, so a move on both axes
-                    // keeps the new Left.
-                    c.Item1.Margin = new Thickness(c.Item1.Margin.Left, m.Top, 0, 0);
+                    // This reads Margin.Left and Right back after the x write above, so a move on
+                    // both axes keeps them.
+                    c.Item1.Margin = new Thickness(c.Item1.Margin.Left, m.Top, c.Item1.Margin.Right, m.Bottom);
                 }
             }
             
