@@ -249,9 +249,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
 
                             ResizeObjectList.Add(fe, new ResizeInfo(fe));
 
-                            // The origin and angle are overwritten for each selected element, so
-                            // DragDelta uses the values of the last one captured for every
-                            // element.
+                            // The origin and angle are overwritten for each selected element;
+                            // DragDelta takes each element's own again before resizing it.
                             _transformOrigin = fe.RenderTransformOrigin;
 
                             rotateTransform = fe.RenderTransform as RotateTransform;
@@ -298,6 +297,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                     if ((component is FrameworkElement) && !(component is IRFLineControl))
                         {
                         DesignerItem = component as FrameworkElement;
+                        // Each element is resized in its own rotation, about its own origin.
+                        _transformOrigin = DesignerItem.RenderTransformOrigin;
+                        rotateTransform = DesignerItem.RenderTransform as RotateTransform;
+                        _angle = rotateTransform != null ? rotateTransform.Angle * Math.PI / 180.0 : 0.0d;
 
                           var designControl = component as IEditibaleControl;
                             if (designControl == null || !designControl.IsEditing)
