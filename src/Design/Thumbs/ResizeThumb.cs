@@ -317,17 +317,18 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                                             // handle stays where it is in the rotated frame. At an
                                             // angle of 0 the sin term and the 1−cos term are both
                                             // 0, so the margin does not change.
-                                            DesignerItem.Margin = new Thickness(DesignerItem.Margin.Left - deltaVertical1 * _transformOrigin.Y * Math.Sin(-_angle),
-                                                DesignerItem.Margin.Top + _transformOrigin.Y * deltaVertical1 * (1 - Math.Cos(-_angle)), DesignerItem.Margin.Right,
-                                                                  DesignerItem.Margin.Bottom);
-                                            var height1 = DesignerItem.Height - deltaVertical1;
+                                            // An auto (NaN) height is resized from the actual one.
+                                            var height1 = (double.IsNaN(DesignerItem.Height) ? DesignerItem.ActualHeight : DesignerItem.Height) - deltaVertical1;
                                             // A height that is negative or not smaller than the
-                                            // parent canvas is rejected. The margin has already
-                                            // been changed by then. If the parent is missing,
+                                            // parent canvas is rejected, and the margin is then
+                                            // left as it is. If the parent is missing,
                                             // parentHeight is 0 and every height change is
                                             // rejected.
                                             if (height1 >= 0 && height1 < parentHeight)
                                                 {
+                                                DesignerItem.Margin = new Thickness(DesignerItem.Margin.Left - deltaVertical1 * _transformOrigin.Y * Math.Sin(-_angle),
+                                                    DesignerItem.Margin.Top + _transformOrigin.Y * deltaVertical1 * (1 - Math.Cos(-_angle)), DesignerItem.Margin.Right,
+                                                                      DesignerItem.Margin.Bottom);
                                                 DesignerItem.Height = height1;
                                                 }
 										break;
@@ -337,14 +338,14 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                                             // cos, so at 0° a 10 px drag moves the top down 10 and
                                             // removes 10 from the height.
                                             double deltaVertical = Math.Min(e.VerticalChange, DesignerItem.ActualHeight - DesignerItem.MinHeight);
-                                            DesignerItem.Margin = new Thickness(DesignerItem.Margin.Left + deltaVertical * Math.Sin(-_angle)- 
-                                            _transformOrigin.Y * deltaVertical * Math.Sin(-_angle),
-                                                DesignerItem.Margin.Top + deltaVertical * Math.Cos(-_angle)+ 
-                                                _transformOrigin.Y * deltaVertical * (1 - Math.Cos(-_angle)), DesignerItem.Margin.Right,
-                                                                  DesignerItem.Margin.Bottom);
-                                            var height = DesignerItem.Height - deltaVertical;
+                                            var height = (double.IsNaN(DesignerItem.Height) ? DesignerItem.ActualHeight : DesignerItem.Height) - deltaVertical;
                                             if (height >= 0 && height < parentHeight)
                                                 {
+                                                DesignerItem.Margin = new Thickness(DesignerItem.Margin.Left + deltaVertical * Math.Sin(-_angle)- 
+                                                _transformOrigin.Y * deltaVertical * Math.Sin(-_angle),
+                                                    DesignerItem.Margin.Top + deltaVertical * Math.Cos(-_angle)+ 
+                                                    _transformOrigin.Y * deltaVertical * (1 - Math.Cos(-_angle)), DesignerItem.Margin.Right,
+                                                                      DesignerItem.Margin.Bottom);
                                                 DesignerItem.Height = height;
                                                 }
                                             break;
@@ -357,7 +358,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                                                 _transformOrigin.X * deltaHorizontal2 * (1 - Math.Cos(_angle)), DesignerItem.Margin.Top + deltaHorizontal2 * Math.Sin(_angle)
                                                 - _transformOrigin.X * deltaHorizontal2 * Math.Sin(_angle), DesignerItem.Margin.Right,
                                                                   DesignerItem.Margin.Bottom);
-                                            var width2 = DesignerItem.Width - deltaHorizontal2;
+                                            var width2 = (double.IsNaN(DesignerItem.Width) ? DesignerItem.ActualWidth : DesignerItem.Width) - deltaHorizontal2;
                                             // Width is bounded only below by zero; there is no
                                             // upper limit from the parent.
                                             if (width2 >= 0)
@@ -371,7 +372,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                                             DesignerItem.Margin = new Thickness(DesignerItem.Margin.Left + deltaHorizontal1 * _transformOrigin.X * (1 - Math.Cos(_angle)),
                                                 DesignerItem.Margin.Top - _transformOrigin.X * deltaHorizontal1 * Math.Sin(_angle), DesignerItem.Margin.Right,
                                                                   DesignerItem.Margin.Bottom);
-                                            var width1 = DesignerItem.Width - deltaHorizontal1;
+                                            var width1 = (double.IsNaN(DesignerItem.Width) ? DesignerItem.ActualWidth : DesignerItem.Width) - deltaHorizontal1;
                                             if (width1 >= 0)
                                                 {
                                                 DesignerItem.Width = width1;
