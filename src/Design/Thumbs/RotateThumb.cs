@@ -189,9 +189,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
 
             if (_canvas == null) return;
 
-            // The pivot is the element's top-left corner on the canvas, not the rotation centre.
+            // The pivot is the element's centre on the canvas, the point it rotates about.
             _centerPoint = 
-                DesignerItem.TranslatePoint(new Point(0, 0), _canvas);
+                DesignerItem.TranslatePoint(new Point(DesignerItem.ActualWidth / 2, DesignerItem.ActualHeight / 2), _canvas);
             Point startPoint = Mouse.GetPosition(_canvas);
             _startVector = 
                 Point.Subtract(startPoint, _centerPoint);
