@@ -277,8 +277,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
             }
             var undoAction = new List<RFUndoAction>();
             
-            // addAll restores the angle taken at drag start for any element. Otherwise only the
-            // element bound to this thumb gets an entry, and it uses _localInitAngle.
+            // addAll restores the angle taken at drag start for any element. Otherwise (a key
+            // step) the element bound to this thumb records one step for the whole selection: its
+            // own entry uses _localInitAngle, the others the angles taken before the step.
             if (addAll)
             {
                 if (!_initialAngleInfo.ContainsKey(designItem))
@@ -316,6 +317,19 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                     }
                 };
                 undoAction.Add(ua);
+                foreach (var info in _initialAngleInfo.Where(i => i.Key != designItem))
+                {
+                    var element = info.Key;
+                    var elementAngle = info.Value;
+                    undoAction.Add(new RFUndoAction
+                    {
+                        Undo = () =>
+                        {
+                            element.RenderTransformOrigin = new Point(0.5, 0.5);
+                            element.RenderTransform = new RotateTransform(elementAngle);
+                        }
+                    });
+                }
             }
             ((IRFService)ParentCanvas.SelectionService).WorkSpaceViewModel.UndoMgr.CreateSimpleUndoList(UndoModes.FormDesigner,undoAction);
         }
