@@ -73,6 +73,12 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
         /// </summary>
         void OnWindowPreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
+            // Only the end-point handle of a selected line resizes, so only it marks the key
+            // handled; every other key goes on to the window.
+            var lineElement = DataContext as IRFLineControl;
+            if (ThumbType != LineResizeMoveThumbType.EndPoint || lineElement == null || !lineElement.IsSelected)
+                return;
+
             if (e.Key == System.Windows.Input.Key.Right ||
                 e.Key == System.Windows.Input.Key.Left ||
                 e.Key == System.Windows.Input.Key.Up ||
