@@ -21,7 +21,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
             Cursor = System.Windows.Input.Cursors.SizeAll;
             DataContextChanged += OnLineMoveThumbDataContextChanged;
             Loaded += OnLineMoveThumbLoaded;
+            Unloaded += OnLineMoveThumbUnloaded;
         }
+
+        private Window _window;
 
         /// <summary>
         /// Subscribes to the host window's PreviewKeyDown so arrow keys reach this thumb without it
@@ -39,6 +42,18 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
             // handledEventsToo is true, so the handler still runs after another element has marked
             // the key as handled.
             win.AddHandler(PreviewKeyDownEvent, new System.Windows.Input.KeyEventHandler(OnWindowPreviewKeyDown), true);
+            _window = win;
+        }
+
+        /// <summary>
+        /// Leaves the window's key preview, so a removed thumb is neither kept alive by the window
+        /// nor moves its line; Loaded subscribes again when the thumb comes back.
+        /// </summary>
+        void OnLineMoveThumbUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (_window != null)
+                _window.RemoveHandler(PreviewKeyDownEvent, new System.Windows.Input.KeyEventHandler(OnWindowPreviewKeyDown));
+            _window = null;
         }
 
         /// <summary>

@@ -27,7 +27,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
             DataContextChanged += OnLineResizeMoveThumbDataContextChanged;
 
             Loaded += OnLineResizeThumbLoaded;
+            Unloaded += OnLineResizeThumbUnloaded;
         }
+
+        private Window _window;
 
         void OnLineResizeMoveThumbDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
@@ -65,6 +68,18 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
 
             win.RemoveHandler(PreviewKeyDownEvent, new System.Windows.Input.KeyEventHandler(OnWindowPreviewKeyDown)); 
             win.AddHandler(PreviewKeyDownEvent, new System.Windows.Input.KeyEventHandler(OnWindowPreviewKeyDown), true); 
+            _window = win;
+        }
+
+        /// <summary>
+        /// Leaves the window's key preview, so a removed thumb is neither kept alive by the window
+        /// nor resizes its line; Loaded subscribes again when the thumb comes back.
+        /// </summary>
+        void OnLineResizeThumbUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (_window != null)
+                _window.RemoveHandler(PreviewKeyDownEvent, new System.Windows.Input.KeyEventHandler(OnWindowPreviewKeyDown));
+            _window = null;
         }
 
         /// <summary>

@@ -36,6 +36,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
 
         private bool _fix8799;
         private bool? _isForm;
+        private Window _window;
+        private ComponentSelectionService _selectionService;
 
         private FrameworkElement DesignerItem { get; set; }
         protected virtual bool HasOwnStyle { get { return false; } }
@@ -68,6 +70,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
             DragDelta += MoveThumbDragDelta;
 
             Loaded += OnMoveThumbLoaded;
+            Unloaded += OnMoveThumbUnloaded;
 
         }
 
@@ -84,9 +87,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                 });
             }
 
-            // TF-T25310/11 there is issue with leaking of memory. Loading connect/disconnect doen not help.
-            // I did test that MoveThumb is not leaking by having delegate that points to handler added when move thumb loaded
-            // and removed once MoveThumb is unloaded. MoveThumb is away once you cut/paste control from designview
+            // The window and selection handlers are attached here and detached on Unloaded, so a
+            // thumb whose control is cut, deleted or closed is not kept alive by them.
 
             // remove then re-add event handler ensures it is only added once
             var window = Window.GetWindow(this);
@@ -97,6 +99,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                 // makes the handler run even for key events that are already handled.
                 window.RemoveHandler(PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown));
                 window.AddHandler(PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown), true);
+                _window = window;
             }
 
             // The selection that matters is the one of the canvas the designer item sits on.
@@ -108,7 +111,25 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
             // repeated loads.
             selectionService.SelectionChanged -= OnSelectionServiceSelectionChanged;
             selectionService.SelectionChanged += OnSelectionServiceSelectionChanged;
+            _selectionService = selectionService;
+        }
 
+        /// <summary>
+        /// Detaches from the window and the selection service that Loaded attached to; Loaded
+        /// attaches again when the thumb comes back.
+        /// </summary>
+        private void OnMoveThumbUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (_window != null)
+            {
+                _window.RemoveHandler(PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown));
+                _window = null;
+            }
+            if (_selectionService != null)
+            {
+                _selectionService.SelectionChanged -= OnSelectionServiceSelectionChanged;
+                _selectionService = null;
+            }
         }
 
         private void OnSelectionServiceSelectionChanged(object sender, EventArgs e)

@@ -32,6 +32,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
         private Point _transformOrigin;
         private RFDesignerCanvas _rfDesignerCanvas;
         private RFDesignerCanvas _parentCanvas;
+        private Window _window;
 
         private FrameworkElement DesignerItem { get;
                                                 set; }
@@ -72,6 +73,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
 		public ResizeThumb()
 			{
             Loaded += ResizeThumbLoaded;
+            Unloaded += ResizeThumbUnloaded;
             DragStarted += ResizeThumbDragStarted;
             DragDelta += ResizeThumbDragDelta;
             DragCompleted += ResizeThumbDragCompleted;
@@ -94,7 +96,20 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
             // already handled the key.
             window.RemoveHandler(UIElement.PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown));
             window.AddHandler(UIElement.PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown), true);
+            _window = window;
+        }
 
+        /// <summary>
+        /// Leaves the window's key preview, so an unloaded thumb is neither kept alive by the
+        /// window nor reacts to keys; Loaded attaches the handler again when it comes back.
+        /// </summary>
+        private void ResizeThumbUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (_window != null)
+            {
+                _window.RemoveHandler(UIElement.PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown));
+                _window = null;
+            }
         }
 
         #endregion

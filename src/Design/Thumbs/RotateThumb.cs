@@ -29,6 +29,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
         private RFDesignerCanvas _canvas;
         private double _localInitAngle;
         private RFDesignerCanvas _parentCanvas;
+        private Window _window;
 
         private FrameworkElement DesignerItem { get;
                                                 set; }
@@ -43,6 +44,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
         public RotateThumb()
             {
             Loaded += RotateThumbLoaded;
+            Unloaded += RotateThumbUnloaded;
             DragDelta += RotateThumbDragDelta;
             DragStarted += RotateThumbDragStarted;
             DragCompleted += RotateThumbDragCompleted;
@@ -60,7 +62,20 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
 
             window.RemoveHandler(UIElement.PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown));
             window.AddHandler(UIElement.PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown), true);
+            _window = window;
+        }
 
+        /// <summary>
+        /// Leaves the window's key preview, so an unloaded thumb is neither kept alive by the
+        /// window nor reacts to keys; Loaded attaches the handler again when it comes back.
+        /// </summary>
+        private void RotateThumbUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (_window != null)
+            {
+                _window.RemoveHandler(UIElement.PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown));
+                _window = null;
+            }
         }
 
         #endregion
