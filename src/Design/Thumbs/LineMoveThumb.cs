@@ -127,21 +127,31 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
             set { SetValue(Y2Property, value); }
         }
 
+        private System.EventHandler _startPointChanged;
+        private System.EventHandler _endPointChanged;
+
         /// <summary>
-        /// Every DataContext change that yields an RFLine adds new handlers, and the handlers added
-        /// earlier stay attached.
+        /// Every DataContext change takes the handlers off the previous line and, when the new
+        /// DataContext is an RFLine, adds them to it.
         /// </summary>
         private void OnLineMoveThumbDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            var oldLine = e.OldValue as Controls.RFLine;
+            if (oldLine != null)
+            {
+                oldLine.StartPointChanged -= _startPointChanged;
+                oldLine.EndPointChanged -= _endPointChanged;
+            }
+
             var lineElement = DataContext as Controls.RFLine;
             if (lineElement == null)
                 return;
 
-            lineElement.StartPointChanged += (l, se) =>
+            lineElement.StartPointChanged += _startPointChanged = (l, se) =>
                 {
                     ArrangeThumb();
                 };
-            lineElement.EndPointChanged += (l, ee) =>
+            lineElement.EndPointChanged += _endPointChanged = (l, ee) =>
                 {
                     ArrangeThumb();
                 };

@@ -32,13 +32,27 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
 
         private Window _window;
 
+        private System.EventHandler _startPointChanged;
+        private System.EventHandler _endPointChanged;
+
+        /// <summary>
+        /// Takes the handlers off the previous line, so it no longer arranges this thumb, and adds
+        /// them to the new one.
+        /// </summary>
         void OnLineResizeMoveThumbDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            var oldLine = e.OldValue as Controls.RFLine;
+            if (oldLine != null)
+            {
+                oldLine.StartPointChanged -= _startPointChanged;
+                oldLine.EndPointChanged -= _endPointChanged;
+            }
+
             var lineElement = DataContext as Controls.RFLine;
             if (lineElement == null)
                 return;
 
-            lineElement.StartPointChanged += (l, se) =>
+            lineElement.StartPointChanged += _startPointChanged = (l, se) =>
                 {
                     if (ThumbType == LineResizeMoveThumbType.StartPoint)
                     {
@@ -47,7 +61,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                         Arrange(new Rect(lineElement.StartPoint.X - 3d, lineElement.StartPoint.Y - 3d, 7, 7));
                     }
                 };
-            lineElement.EndPointChanged += (l, ee) =>
+            lineElement.EndPointChanged += _endPointChanged = (l, ee) =>
             {
                 if (ThumbType == LineResizeMoveThumbType.EndPoint)
                 {
