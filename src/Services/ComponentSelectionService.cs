@@ -76,8 +76,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Services
                     {
                         var rfTextbox = adorner.AdornedElement as RFTextBox;
                         // A double click on a resize thumb over a visible text box selects all of
-                        // its text when the click point also falls inside the box.
-                        if ( rfTextbox.IsVisible && VisualTreeHelper.HitTest( rfTextbox , posInChildCoordinates ) != null )
+                        // its text when the click point, taken into the box's coordinates, also
+                        // falls inside the box.
+                        if ( rfTextbox.IsVisible && VisualTreeHelper.HitTest( rfTextbox , ( visual as Thumb ).TranslatePoint( posInChildCoordinates , rfTextbox ) ) != null )
                         {
                             rfTextbox.SelectAll();
                         }
