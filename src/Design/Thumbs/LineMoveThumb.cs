@@ -21,7 +21,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
             Cursor = System.Windows.Input.Cursors.SizeAll;
             DataContextChanged += OnLineMoveThumbDataContextChanged;
             Loaded += OnLineMoveThumbLoaded;
+            Unloaded += OnLineMoveThumbUnloaded;
         }
+
+        private Window _window;
 
         /// <summary>
         /// Subscribes to the host window's PreviewKeyDown so arrow keys reach this thumb without it
@@ -39,6 +42,18 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
             // handledEventsToo is true, so the handler still runs after another element has marked
             // the key as handled.
             win.AddHandler(PreviewKeyDownEvent, new System.Windows.Input.KeyEventHandler(OnWindowPreviewKeyDown), true);
+            _window = win;
+        }
+
+        /// <summary>
+        /// Leaves the window's key preview, so a removed thumb is neither kept alive by the window
+        /// nor moves its line; Loaded subscribes again when the thumb comes back.
+        /// </summary>
+        void OnLineMoveThumbUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (_window != null)
+                _window.RemoveHandler(PreviewKeyDownEvent, new System.Windows.Input.KeyEventHandler(OnWindowPreviewKeyDown));
+            _window = null;
         }
 
         /// <summary>
@@ -112,21 +127,31 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
             set { SetValue(Y2Property, value); }
         }
 
+        private System.EventHandler _startPointChanged;
+        private System.EventHandler _endPointChanged;
+
         /// <summary>
-        /// Every DataContext change that yields an RFLine adds new handlers, and the handlers added
-        /// earlier stay attached.
+        /// Every DataContext change takes the handlers off the previous line and, when the new
+        /// DataContext is an RFLine, adds them to it.
         /// </summary>
         private void OnLineMoveThumbDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            var oldLine = e.OldValue as Controls.RFLine;
+            if (oldLine != null)
+            {
+                oldLine.StartPointChanged -= _startPointChanged;
+                oldLine.EndPointChanged -= _endPointChanged;
+            }
+
             var lineElement = DataContext as Controls.RFLine;
             if (lineElement == null)
                 return;
 
-            lineElement.StartPointChanged += (l, se) =>
+            lineElement.StartPointChanged += _startPointChanged = (l, se) =>
                 {
                     ArrangeThumb();
                 };
-            lineElement.EndPointChanged += (l, ee) =>
+            lineElement.EndPointChanged += _endPointChanged = (l, ee) =>
                 {
                     ArrangeThumb();
                 };
@@ -189,14 +214,15 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                 {
                     double newStartX = lineElement.StartPoint.X + e.HorizontalChange;
                     double newStartY = lineElement.StartPoint.Y + e.VerticalChange;
-                    // A coordinate whose new value would be 0 or less keeps its old value, per
-                    // axis and per point. Near the edge one point can stop while the other moves,
-                    // which changes the line's shape.
-                    lineElement.StartPoint = new Point(newStartX > 0 ? newStartX : lineElement.StartPoint.X, newStartY > 0 ? newStartY : lineElement.StartPoint.Y);
+                    // An axis on which either point's new value would be 0 or less keeps both
+                    // points' old values, so near the edge the line stops whole and keeps its shape.
+                    bool moveX = System.Math.Min(lineElement.StartPoint.X, lineElement.EndPoint.X) + e.HorizontalChange > 0;
+                    bool moveY = System.Math.Min(lineElement.StartPoint.Y, lineElement.EndPoint.Y) + e.VerticalChange > 0;
+                    lineElement.StartPoint = new Point(moveX ? newStartX : lineElement.StartPoint.X, moveY ? newStartY : lineElement.StartPoint.Y);
 
                     double newEndX = lineElement.EndPoint.X + e.HorizontalChange;
                     double newEndY = lineElement.EndPoint.Y + e.VerticalChange;
-                    lineElement.EndPoint = new Point(newEndX > 0 ? newEndX : lineElement.EndPoint.X, newEndY > 0 ? newEndY : lineElement.EndPoint.Y);
+                    lineElement.EndPoint = new Point(moveX ? newEndX : lineElement.EndPoint.X, moveY ? newEndY : lineElement.EndPoint.Y);
                     designerItem.InvalidateMeasure();
                     designerItem.InvalidateVisual();
                 }

@@ -27,15 +27,32 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
             DataContextChanged += OnLineResizeMoveThumbDataContextChanged;
 
             Loaded += OnLineResizeThumbLoaded;
+            Unloaded += OnLineResizeThumbUnloaded;
         }
 
+        private Window _window;
+
+        private System.EventHandler _startPointChanged;
+        private System.EventHandler _endPointChanged;
+
+        /// <summary>
+        /// Takes the handlers off the previous line, so it no longer arranges this thumb, and adds
+        /// them to the new one.
+        /// </summary>
         void OnLineResizeMoveThumbDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            var oldLine = e.OldValue as Controls.RFLine;
+            if (oldLine != null)
+            {
+                oldLine.StartPointChanged -= _startPointChanged;
+                oldLine.EndPointChanged -= _endPointChanged;
+            }
+
             var lineElement = DataContext as Controls.RFLine;
             if (lineElement == null)
                 return;
 
-            lineElement.StartPointChanged += (l, se) =>
+            lineElement.StartPointChanged += _startPointChanged = (l, se) =>
                 {
                     if (ThumbType == LineResizeMoveThumbType.StartPoint)
                     {
@@ -44,7 +61,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                         Arrange(new Rect(lineElement.StartPoint.X - 3d, lineElement.StartPoint.Y - 3d, 7, 7));
                     }
                 };
-            lineElement.EndPointChanged += (l, ee) =>
+            lineElement.EndPointChanged += _endPointChanged = (l, ee) =>
             {
                 if (ThumbType == LineResizeMoveThumbType.EndPoint)
                 {
@@ -65,6 +82,18 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
 
             win.RemoveHandler(PreviewKeyDownEvent, new System.Windows.Input.KeyEventHandler(OnWindowPreviewKeyDown)); 
             win.AddHandler(PreviewKeyDownEvent, new System.Windows.Input.KeyEventHandler(OnWindowPreviewKeyDown), true); 
+            _window = win;
+        }
+
+        /// <summary>
+        /// Leaves the window's key preview, so a removed thumb is neither kept alive by the window
+        /// nor resizes its line; Loaded subscribes again when the thumb comes back.
+        /// </summary>
+        void OnLineResizeThumbUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (_window != null)
+                _window.RemoveHandler(PreviewKeyDownEvent, new System.Windows.Input.KeyEventHandler(OnWindowPreviewKeyDown));
+            _window = null;
         }
 
         /// <summary>
@@ -73,6 +102,12 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
         /// </summary>
         void OnWindowPreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
+            // Only the end-point handle of a selected line resizes, so only it marks the key
+            // handled; every other key goes on to the window.
+            var lineElement = DataContext as IRFLineControl;
+            if (ThumbType != LineResizeMoveThumbType.EndPoint || lineElement == null || !lineElement.IsSelected)
+                return;
+
             if (e.Key == System.Windows.Input.Key.Right ||
                 e.Key == System.Windows.Input.Key.Left ||
                 e.Key == System.Windows.Input.Key.Up ||

@@ -36,6 +36,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
 
         private bool _fix8799;
         private bool? _isForm;
+        private Window _window;
+        private ComponentSelectionService _selectionService;
 
         private FrameworkElement DesignerItem { get; set; }
         protected virtual bool HasOwnStyle { get { return false; } }
@@ -68,6 +70,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
             DragDelta += MoveThumbDragDelta;
 
             Loaded += OnMoveThumbLoaded;
+            Unloaded += OnMoveThumbUnloaded;
 
         }
 
@@ -84,9 +87,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                 });
             }
 
-            // TF-T25310/11 there is issue with leaking of memory. Loading connect/disconnect doen not help.
-            // I did test that MoveThumb is not leaking by having delegate that points to handler added when move thumb loaded
-            // and removed once MoveThumb is unloaded. MoveThumb is away once you cut/paste control from designview
+            // The window and selection handlers are attached here and detached on Unloaded, so a
+            // thumb whose control is cut, deleted or closed is not kept alive by them.
 
             // remove then re-add event handler ensures it is only added once
             var window = Window.GetWindow(this);
@@ -97,6 +99,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                 // makes the handler run even for key events that are already handled.
                 window.RemoveHandler(PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown));
                 window.AddHandler(PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown), true);
+                _window = window;
             }
 
             // The selection that matters is the one of the canvas the designer item sits on.
@@ -108,7 +111,25 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
             // repeated loads.
             selectionService.SelectionChanged -= OnSelectionServiceSelectionChanged;
             selectionService.SelectionChanged += OnSelectionServiceSelectionChanged;
+            _selectionService = selectionService;
+        }
 
+        /// <summary>
+        /// Detaches from the window and the selection service that Loaded attached to; Loaded
+        /// attaches again when the thumb comes back.
+        /// </summary>
+        private void OnMoveThumbUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (_window != null)
+            {
+                _window.RemoveHandler(PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown));
+                _window = null;
+            }
+            if (_selectionService != null)
+            {
+                _selectionService.SelectionChanged -= OnSelectionServiceSelectionChanged;
+                _selectionService = null;
+            }
         }
 
         private void OnSelectionServiceSelectionChanged(object sender, EventArgs e)
@@ -304,10 +325,6 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                 {
                     IEnumerable<ISelectableComponent> selectedComponents = designerCanvas.SelectionService.SelectedComponents();
 
-                    // changePoint is reassigned inside the loop for rotated controls and is not
-                    // reset. A control after a rotated one uses the rotated delta.
-                    Point changePoint = new Point(e.HorizontalChange, e.VerticalChange);
-
                     List<Tuple<FrameworkElement, Thickness, bool, bool>> controlsToMove = new List<Tuple<FrameworkElement, Thickness, bool, bool>>();
 
 
@@ -329,6 +346,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
 
                             bool updateLeftMargin = false;
                             bool updateTopMargin = false;
+
+                            // Each control starts from the drag's own delta, so a control after a
+                            // rotated one does not take the rotated delta.
+                            Point changePoint = new Point(e.HorizontalChange, e.VerticalChange);
 
                             // honour the visual rotation transformations
                             var rotation = control.RenderTransform as RotateTransform;
@@ -534,24 +555,22 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                     var top = Math.IEEERemainder(m.Top, snappingGridSize);
                     var left = Math.IEEERemainder(m.Left, snappingGridSize);
 
-                    // The snapped margin keeps only Left and Top. Right and Bottom are set to
-                    // zero.
-                    m = new Thickness(m.Left - left, m.Top - top, 0, 0f);
+                    // Only Left and Top are snapped; Right and Bottom keep their values.
+                    m = new Thickness(m.Left - left, m.Top - top, m.Right, m.Bottom);
                 }
 
                 if (xDirection)
                 {
-                    // Every write here sets Right and Bottom to zero. For Right- or Bottom-aligned
-                    // controls, the shifted Right or Bottom value is therefore never applied; only
-                    // Left and Top are written.
-                    c.Item1.Margin = new Thickness(m.Left, c.Item1.Margin.Top, 0, 0);
+                    // Left and Right are written on this axis, so a Right-aligned control moves by
+                    // its shifted Right margin; Top and Bottom keep their values.
+                    c.Item1.Margin = new Thickness(m.Left, c.Item1.Margin.Top, m.Right, c.Item1.Margin.Bottom);
                 }
                     
                 if (yDirection)
                 {
-                    // This reads Margin.Left back after the x write above, so a move on both axes
-                    // keeps the new Left.
-                    c.Item1.Margin = new Thickness(c.Item1.Margin.Left, m.Top, 0, 0);
+                    // This reads Margin.Left and Right back after the x write above, so a move on
+                    // both axes keeps them.
+                    c.Item1.Margin = new Thickness(c.Item1.Margin.Left, m.Top, c.Item1.Margin.Right, m.Bottom);
                 }
             }
             

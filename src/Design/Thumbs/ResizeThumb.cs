@@ -32,6 +32,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
         private Point _transformOrigin;
         private RFDesignerCanvas _rfDesignerCanvas;
         private RFDesignerCanvas _parentCanvas;
+        private Window _window;
 
         private FrameworkElement DesignerItem { get;
                                                 set; }
@@ -72,6 +73,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
 		public ResizeThumb()
 			{
             Loaded += ResizeThumbLoaded;
+            Unloaded += ResizeThumbUnloaded;
             DragStarted += ResizeThumbDragStarted;
             DragDelta += ResizeThumbDragDelta;
             DragCompleted += ResizeThumbDragCompleted;
@@ -94,7 +96,20 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
             // already handled the key.
             window.RemoveHandler(UIElement.PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown));
             window.AddHandler(UIElement.PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown), true);
+            _window = window;
+        }
 
+        /// <summary>
+        /// Leaves the window's key preview, so an unloaded thumb is neither kept alive by the
+        /// window nor reacts to keys; Loaded attaches the handler again when it comes back.
+        /// </summary>
+        private void ResizeThumbUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (_window != null)
+            {
+                _window.RemoveHandler(UIElement.PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown));
+                _window = null;
+            }
         }
 
         #endregion
@@ -249,9 +264,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
 
                             ResizeObjectList.Add(fe, new ResizeInfo(fe));
 
-                            // The origin and angle are overwritten for each selected element, so
-                            // DragDelta uses the values of the last one captured for every
-                            // element.
+                            // The origin and angle are overwritten for each selected element;
+                            // DragDelta takes each element's own again before resizing it.
                             _transformOrigin = fe.RenderTransformOrigin;
 
                             rotateTransform = fe.RenderTransform as RotateTransform;
@@ -298,6 +312,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                     if ((component is FrameworkElement) && !(component is IRFLineControl))
                         {
                         DesignerItem = component as FrameworkElement;
+                        // Each element is resized in its own rotation, about its own origin.
+                        _transformOrigin = DesignerItem.RenderTransformOrigin;
+                        rotateTransform = DesignerItem.RenderTransform as RotateTransform;
+                        _angle = rotateTransform != null ? rotateTransform.Angle * Math.PI / 180.0 : 0.0d;
 
                           var designControl = component as IEditibaleControl;
                             if (designControl == null || !designControl.IsEditing)
@@ -314,17 +332,18 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                                             // handle stays where it is in the rotated frame. At an
                                             // angle of 0 the sin term and the 1−cos term are both
                                             // 0, so the margin does not change.
-                                            DesignerItem.Margin = new Thickness(DesignerItem.Margin.Left - deltaVertical1 * _transformOrigin.Y * Math.Sin(-_angle),
-                                                DesignerItem.Margin.Top + _transformOrigin.Y * deltaVertical1 * (1 - Math.Cos(-_angle)), DesignerItem.Margin.Right,
-                                                                  DesignerItem.Margin.Bottom);
-                                            var height1 = DesignerItem.Height - deltaVertical1;
+                                            // An auto (NaN) height is resized from the actual one.
+                                            var height1 = (double.IsNaN(DesignerItem.Height) ? DesignerItem.ActualHeight : DesignerItem.Height) - deltaVertical1;
                                             // A height that is negative or not smaller than the
-                                            // parent canvas is rejected. The margin has already
-                                            // been changed by then. If the parent is missing,
+                                            // parent canvas is rejected, and the margin is then
+                                            // left as it is. If the parent is missing,
                                             // parentHeight is 0 and every height change is
                                             // rejected.
                                             if (height1 >= 0 && height1 < parentHeight)
                                                 {
+                                                DesignerItem.Margin = new Thickness(DesignerItem.Margin.Left - deltaVertical1 * _transformOrigin.Y * Math.Sin(-_angle),
+                                                    DesignerItem.Margin.Top + _transformOrigin.Y * deltaVertical1 * (1 - Math.Cos(-_angle)), DesignerItem.Margin.Right,
+                                                                      DesignerItem.Margin.Bottom);
                                                 DesignerItem.Height = height1;
                                                 }
 										break;
@@ -334,14 +353,14 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                                             // cos, so at 0° a 10 px drag moves the top down 10 and
                                             // removes 10 from the height.
                                             double deltaVertical = Math.Min(e.VerticalChange, DesignerItem.ActualHeight - DesignerItem.MinHeight);
-                                            DesignerItem.Margin = new Thickness(DesignerItem.Margin.Left + deltaVertical * Math.Sin(-_angle)- 
-                                            _transformOrigin.Y * deltaVertical * Math.Sin(-_angle),
-                                                DesignerItem.Margin.Top + deltaVertical * Math.Cos(-_angle)+ 
-                                                _transformOrigin.Y * deltaVertical * (1 - Math.Cos(-_angle)), DesignerItem.Margin.Right,
-                                                                  DesignerItem.Margin.Bottom);
-                                            var height = DesignerItem.Height - deltaVertical;
+                                            var height = (double.IsNaN(DesignerItem.Height) ? DesignerItem.ActualHeight : DesignerItem.Height) - deltaVertical;
                                             if (height >= 0 && height < parentHeight)
                                                 {
+                                                DesignerItem.Margin = new Thickness(DesignerItem.Margin.Left + deltaVertical * Math.Sin(-_angle)- 
+                                                _transformOrigin.Y * deltaVertical * Math.Sin(-_angle),
+                                                    DesignerItem.Margin.Top + deltaVertical * Math.Cos(-_angle)+ 
+                                                    _transformOrigin.Y * deltaVertical * (1 - Math.Cos(-_angle)), DesignerItem.Margin.Right,
+                                                                      DesignerItem.Margin.Bottom);
                                                 DesignerItem.Height = height;
                                                 }
                                             break;
@@ -354,7 +373,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                                                 _transformOrigin.X * deltaHorizontal2 * (1 - Math.Cos(_angle)), DesignerItem.Margin.Top + deltaHorizontal2 * Math.Sin(_angle)
                                                 - _transformOrigin.X * deltaHorizontal2 * Math.Sin(_angle), DesignerItem.Margin.Right,
                                                                   DesignerItem.Margin.Bottom);
-                                            var width2 = DesignerItem.Width - deltaHorizontal2;
+                                            var width2 = (double.IsNaN(DesignerItem.Width) ? DesignerItem.ActualWidth : DesignerItem.Width) - deltaHorizontal2;
                                             // Width is bounded only below by zero; there is no
                                             // upper limit from the parent.
                                             if (width2 >= 0)
@@ -368,7 +387,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                                             DesignerItem.Margin = new Thickness(DesignerItem.Margin.Left + deltaHorizontal1 * _transformOrigin.X * (1 - Math.Cos(_angle)),
                                                 DesignerItem.Margin.Top - _transformOrigin.X * deltaHorizontal1 * Math.Sin(_angle), DesignerItem.Margin.Right,
                                                                   DesignerItem.Margin.Bottom);
-                                            var width1 = DesignerItem.Width - deltaHorizontal1;
+                                            var width1 = (double.IsNaN(DesignerItem.Width) ? DesignerItem.ActualWidth : DesignerItem.Width) - deltaHorizontal1;
                                             if (width1 >= 0)
                                                 {
                                                 DesignerItem.Width = width1;

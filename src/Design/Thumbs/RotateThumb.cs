@@ -29,6 +29,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
         private RFDesignerCanvas _canvas;
         private double _localInitAngle;
         private RFDesignerCanvas _parentCanvas;
+        private Window _window;
 
         private FrameworkElement DesignerItem { get;
                                                 set; }
@@ -43,6 +44,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
         public RotateThumb()
             {
             Loaded += RotateThumbLoaded;
+            Unloaded += RotateThumbUnloaded;
             DragDelta += RotateThumbDragDelta;
             DragStarted += RotateThumbDragStarted;
             DragCompleted += RotateThumbDragCompleted;
@@ -60,7 +62,20 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
 
             window.RemoveHandler(UIElement.PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown));
             window.AddHandler(UIElement.PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown), true);
+            _window = window;
+        }
 
+        /// <summary>
+        /// Leaves the window's key preview, so an unloaded thumb is neither kept alive by the
+        /// window nor reacts to keys; Loaded attaches the handler again when it comes back.
+        /// </summary>
+        private void RotateThumbUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (_window != null)
+            {
+                _window.RemoveHandler(UIElement.PreviewKeyDownEvent, new KeyEventHandler(OnWindowPreviewKeyDown));
+                _window = null;
+            }
         }
 
         #endregion
@@ -189,9 +204,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
 
             if (_canvas == null) return;
 
-            // The pivot is the element's top-left corner on the canvas, not the rotation centre.
+            // The pivot is the element's centre on the canvas, the point it rotates about.
             _centerPoint = 
-                DesignerItem.TranslatePoint(new Point(0, 0), _canvas);
+                DesignerItem.TranslatePoint(new Point(DesignerItem.ActualWidth / 2, DesignerItem.ActualHeight / 2), _canvas);
             Point startPoint = Mouse.GetPosition(_canvas);
             _startVector = 
                 Point.Subtract(startPoint, _centerPoint);
@@ -277,8 +292,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
             }
             var undoAction = new List<RFUndoAction>();
             
-            // addAll restores the angle taken at drag start for any element. Otherwise only the
-            // element bound to this thumb gets an entry, and it uses _localInitAngle.
+            // addAll restores the angle taken at drag start for any element. Otherwise (a key
+            // step) the element bound to this thumb records one step for the whole selection: its
+            // own entry uses _localInitAngle, the others the angles taken before the step.
             if (addAll)
             {
                 if (!_initialAngleInfo.ContainsKey(designItem))
@@ -316,6 +332,19 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                     }
                 };
                 undoAction.Add(ua);
+                foreach (var info in _initialAngleInfo.Where(i => i.Key != designItem))
+                {
+                    var element = info.Key;
+                    var elementAngle = info.Value;
+                    undoAction.Add(new RFUndoAction
+                    {
+                        Undo = () =>
+                        {
+                            element.RenderTransformOrigin = new Point(0.5, 0.5);
+                            element.RenderTransform = new RotateTransform(elementAngle);
+                        }
+                    });
+                }
             }
             ((IRFService)ParentCanvas.SelectionService).WorkSpaceViewModel.UndoMgr.CreateSimpleUndoList(UndoModes.FormDesigner,undoAction);
         }
