@@ -322,8 +322,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Windows
         /// <param name="e">A <see cref="T:System.ComponentModel.CancelEventArgs" /> that contains the event data.</param>
         protected override void OnClosing(CancelEventArgs e)
         {
-            // Cleanup runs only if nothing earlier has cancelled; a handler that cancels later
-            // still leaves the window unregistered with its workspace already cleaned.
+            base.OnClosing(e);
+
+            // Cleanup runs after the Closing handlers, and only if none of them cancelled.
             if (!e.Cancel)
             {
                 // The DataContext is cleared before the workspace is cleaned so bindings stop
@@ -338,7 +339,6 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Windows
 
                 }
             }
-            base.OnClosing(e);
 
         }
 
