@@ -2009,27 +2009,27 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
                 switch (ribbonCommandName)
                 {
                     // Send forward takes the sibling sitting one above (currIndex + 1), puts it at
-                    // currIndex - 1 (never below 0), and then places the element at currIndex + 1.
-                    // Example: the element at 2 and a sibling at 3 become 3 and 1.
+                    // currIndex, and then places the element at currIndex + 1.
+                    // Example: the element at 2 and a sibling at 3 become 3 and 2.
                     case RFRibbonCommandName.SendForwardCommand:
                         foreach (UIElement childElement in surface.Children.OfType<UIElement>())
                         {
                             if (Convert.ToInt32(childElement.GetValue(Panel.ZIndexProperty)) == (currIndex + 1))
                             {
-                                childElement.SetValue(Panel.ZIndexProperty, (currIndex - 1 >= 0) ? currIndex - 1 : 0);
+                                childElement.SetValue(Panel.ZIndexProperty, currIndex);
                             }
                         }
                         currIndex++;
                         break;
-                    // Send backward takes the sibling at currIndex - 1, puts it at currIndex + 1,
+                    // Send backward takes the sibling at currIndex - 1, puts it at currIndex,
                     // and then lowers the element by one. Example: the element at 2 and a sibling
-                    // at 1 become 1 and 3. The element can go below 0.
+                    // at 1 become 1 and 2. The element can go below 0.
                     case RFRibbonCommandName.SendBackwardCommand:
                         foreach (UIElement childElement in surface.Children.OfType<UIElement>())
                         {
                             if (Convert.ToInt32(childElement.GetValue(Panel.ZIndexProperty)) == (currIndex - 1))
                             {
-                                childElement.SetValue(Panel.ZIndexProperty, currIndex + 1);
+                                childElement.SetValue(Panel.ZIndexProperty, currIndex);
                             }
                         }
                         currIndex--;
