@@ -66,9 +66,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.ViewModels.FilterRibbon
                             CustomCell CustomCell = (CustomCell)oCell;
                             FrameworkElement wrapper = CustomCell.WrapItOut(rowIndex);
                             Style style = null;
-                            // The indexer throws KeyNotFoundException when a cell's column has no
-                            // style found in resources.
-                            style = this.ColumnStyleList[CustomCell.ColumnIndex];
+                            // A cell whose column has no style found in resources keeps its own.
+                            this.ColumnStyleList.TryGetValue(CustomCell.ColumnIndex, out style);
                             if (style != null)
                             {
                                 wrapper.Style = style;
@@ -109,9 +108,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.ViewModels.FilterRibbon
 
             foreach (var customWidthSetting in this.AutoSetColumnWidthFlags.Values.Where(i => i.AutoSet))
             {
-                // Auto, star and NaN columns become fixed at the widest measured cell width.
+                // Auto, star and NaN columns become fixed at the widest measured cell width, or 0
+                // when no cell measured wider.
                 this.ColumnDefinitions[customWidthSetting.Index].Width =
-                        new GridLength(customWidthSetting.AutoSetWidth);
+                        new GridLength(customWidthSetting.AutoSetWidth.GetUIUsableValue());
             }
 
             foreach (UIElement wrapper in cellList)
