@@ -1148,17 +1148,17 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
                         IFormTableComponent textElement = selText as IFormTableComponent;
                         if (textElement != null)
                         {
-                            // Cells that do not allow a transparent background get white instead.
-                            // Once this replacement happens, selColor stays white for the
-                            // remaining cells handled in this loop.
+                            // Cells that do not allow a transparent background get white instead;
+                            // the other cells still get selColor.
+                            Color cellColor = selColor;
                             if (!textElement.AllowTransparentBackground)
                             {
-                                if (ColorUtil.AreColorsEqual(selColor, Colors.Transparent))
+                                if (ColorUtil.AreColorsEqual(cellColor, Colors.Transparent))
                                 {
-                                    selColor = Colors.White;
+                                    cellColor = Colors.White;
                                 }
                             }
-                            selText.Background = new SolidColorBrush(selColor);
+                            selText.Background = new SolidColorBrush(cellColor);
                         }
                     }
                 }
