@@ -57,8 +57,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Documents
             printableDocument.PageHeight = RFDocument.ActualSize.Height;
             printableDocument.ColumnWidth = rfDocument.ActualSize.Width;
 
-            // PageSize must be set before the internal paginator is created, because line 264
-            // copies it across.
+            // PageSize must be set before the internal paginator is created, because the end of
+            // this constructor copies it across.
             PageSize = RFDocument.ActualSize;
 
             //generates the internal printable document
