@@ -53,10 +53,6 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 
         public const string StrokeAttribute = "Stroke";
         public const string StrokeThicknessAttribute = "StrokeThickness";
-        /// <summary>
-        /// Identifier spelled "Attibute", but only its value "ZIndex" is written to files, so
-        /// renaming it is safe.
-        /// </summary>
         public const string ZIndexAttibute = "ZIndex";
 
     }
