@@ -122,7 +122,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 
         IRFControl IRFCustomSerializer.Deserialize(XElement serializedData)
         {
-            return (IRFControl)this.Deserialize(serializedData);
+            return this.Deserialize(serializedData);
         }
     }
 }

@@ -161,7 +161,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 			///Page size.
 			XElement pageSizeNode = new XElement("PageSize");
 			var pageSizeAttrib = new XAttribute("PageSizeName",
-							view.PageMediaSize.PageMediaSizeName.HasValue ? (PageMediaSizeName)view.PageMediaSize.PageMediaSizeName.Value : PageMediaSizeName.Unknown);
+							view.PageMediaSize.PageMediaSizeName.HasValue ? view.PageMediaSize.PageMediaSizeName.Value : PageMediaSizeName.Unknown);
 			pageSizeNode.Add(pageSizeAttrib);
 			var pageSizeHeight = new XAttribute("PageSizeHeight",
 						view.PageMediaSize.Height.HasValue ? view.PageMediaSize.Height.Value : view.ActualHeight);
