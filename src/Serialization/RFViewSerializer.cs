@@ -608,10 +608,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 						{
 							// We take the Control Serializer configured as a custom Attribute in the .cs class
 							// Get Type for the passes UIElements
-							var controlXTypeInstance = RFTypeResolver.GetType(controlXType.Value, false);
 							RFComponentSerializerProviderAttribute controlXTypeSerializerAttribute =
-							  RFComponentSerializerProviderAttributeUtility.GetAttribute(
-								controlXTypeInstance);
+							  RFComponentSerializerProviderAttributeUtility.GetAttribute(RFTypeResolver.GetType(controlXType.Value, false));
 
 
 							// Create the UIElementInstance
