@@ -56,17 +56,17 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
                 if (imageComponent != null && !string.IsNullOrEmpty(imageComponent.Value))
                 {
                     var deserializedObject = RFLayoutMarkup.Parse(imageComponent.Value);
-                    RFImage RFImage = deserializedObject as RFImage;
-                    if (RFImage != null)
+                    RFImage rfImage = deserializedObject as RFImage;
+                    if (rfImage != null)
                     {
                         XElement image = serializedData.Element(IMAGE_DATA_NODE);
                         if (image != null)
                         {
                             System.Windows.Media.Imaging.BitmapImage bitmapImage = ImageSourceUtility.GetBitmapImageFromBase64SerializedData(image.Value);
-                            RFImage.Source = bitmapImage;
+                            rfImage.Source = bitmapImage;
                         }
 
-                        return RFImage;
+                        return rfImage;
                     }
                 }
 
