@@ -193,8 +193,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 					string txtWtrmkType = type.AssemblyQualifiedName;
 					if(txtWtrmkType != null)
 					{
-						XAttribute op = new XAttribute("Type", txtWtrmkType);
-						txtWtrmrk.Add(op);
+						XAttribute typeAttr = new XAttribute("Type", txtWtrmkType);
+						txtWtrmrk.Add(typeAttr);
 					}
 					xResultNode.Add(txtWtrmrk);
 				}
@@ -220,8 +220,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 			var picWtrmkType = classType.AssemblyQualifiedName;
 			if(picWtrmkType != null)
 			{
-				XAttribute op = new XAttribute("Type", picWtrmkType);
-				serializedWtrMrk.Add(op);
+				XAttribute typeAttr = new XAttribute("Type", picWtrmkType);
+				serializedWtrMrk.Add(typeAttr);
 			}
 			var picWtrMk = new XElement("PictureWatermark");
 
