@@ -796,9 +796,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 		{
 			try
 			{
-				var xw = new BinaryFormatter();
+				var bf = new BinaryFormatter();
 				var ms = new MemoryStream();
-				xw.Serialize(ms, dataToSerialise);
+				bf.Serialize(ms, dataToSerialise);
 				return Convert.ToBase64String(ms.ToArray());
 			}
 			catch(System.Runtime.Serialization.SerializationException ex)
