@@ -161,7 +161,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 			///Page size.
 			XElement pageSizeNode = new XElement("PageSize");
 			var pageSizeAttrib = new XAttribute("PageSizeName",
-							view.PageMediaSize.PageMediaSizeName.HasValue ? (PageMediaSizeName)view.PageMediaSize.PageMediaSizeName.Value : PageMediaSizeName.Unknown);
+							view.PageMediaSize.PageMediaSizeName.HasValue ? view.PageMediaSize.PageMediaSizeName.Value : PageMediaSizeName.Unknown);
 			pageSizeNode.Add(pageSizeAttrib);
 			var pageSizeHeight = new XAttribute("PageSizeHeight",
 						view.PageMediaSize.Height.HasValue ? view.PageMediaSize.Height.Value : view.ActualHeight);
@@ -193,8 +193,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 					string txtWtrmkType = type.AssemblyQualifiedName;
 					if(txtWtrmkType != null)
 					{
-						XAttribute op = new XAttribute("Type", txtWtrmkType);
-						txtWtrmrk.Add(op);
+						XAttribute typeAttr = new XAttribute("Type", txtWtrmkType);
+						txtWtrmrk.Add(typeAttr);
 					}
 					xResultNode.Add(txtWtrmrk);
 				}
@@ -220,8 +220,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 			var picWtrmkType = classType.AssemblyQualifiedName;
 			if(picWtrmkType != null)
 			{
-				XAttribute op = new XAttribute("Type", picWtrmkType);
-				serializedWtrMrk.Add(op);
+				XAttribute typeAttr = new XAttribute("Type", picWtrmkType);
+				serializedWtrMrk.Add(typeAttr);
 			}
 			var picWtrMk = new XElement("PictureWatermark");
 
@@ -608,10 +608,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 						{
 							// We take the Control Serializer configured as a custom Attribute in the .cs class
 							// Get Type for the passes UIElements
-							var controlXTypeInstance = RFTypeResolver.GetType(controlXType.Value, false);
 							RFComponentSerializerProviderAttribute controlXTypeSerializerAttribute =
-							  RFComponentSerializerProviderAttributeUtility.GetAttribute(
-								controlXTypeInstance);
+							  RFComponentSerializerProviderAttributeUtility.GetAttribute(RFTypeResolver.GetType(controlXType.Value, false));
 
 
 							// Create the UIElementInstance
@@ -798,9 +796,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Serialization
 		{
 			try
 			{
-				var xw = new BinaryFormatter();
+				var bf = new BinaryFormatter();
 				var ms = new MemoryStream();
-				xw.Serialize(ms, dataToSerialise);
+				bf.Serialize(ms, dataToSerialise);
 				return Convert.ToBase64String(ms.ToArray());
 			}
 			catch(System.Runtime.Serialization.SerializationException ex)
