@@ -25,22 +25,22 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls{
         public Table GenerateTable()
         {
             Table tbl = new Table();
-            TableRowGroup ds = new TableRowGroup();
-            tbl.RowGroups.Add(ds);
+            TableRowGroup rowGroup = new TableRowGroup();
+            tbl.RowGroups.Add(rowGroup);
             TableRow tblheaderrow = new TableRow();
-            ds.Rows.Add(tblheaderrow);
+            rowGroup.Rows.Add(tblheaderrow);
             foreach (GridViewColumn item in GView.Columns)
             {
-                TableColumn ds2 = new TableColumn();
-                ds2.Width = double.IsNaN(item.Width) ? GridLength.Auto : new GridLength(item.Width);
-                tbl.Columns.Add(ds2);
-                TableCell cls = new TableCell(new System.Windows.Documents.Paragraph(new Run(item.Header.ToString())));
-                tblheaderrow.Cells.Add(cls);
+                TableColumn tableColumn = new TableColumn();
+                tableColumn.Width = double.IsNaN(item.Width) ? GridLength.Auto : new GridLength(item.Width);
+                tbl.Columns.Add(tableColumn);
+                TableCell headerCell = new TableCell(new System.Windows.Documents.Paragraph(new Run(item.Header.ToString())));
+                tblheaderrow.Cells.Add(headerCell);
             }
             foreach (var item in Items)
             {
                 TableRow tblrow = new TableRow();
-                ds.Rows.Add(tblrow);
+                rowGroup.Rows.Add(tblrow);
                 foreach (GridViewColumn column in GView.Columns)
                 {
                     // The cell shows what the column's DisplayMemberBinding gives for the item,
