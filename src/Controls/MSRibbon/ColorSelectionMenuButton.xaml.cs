@@ -154,21 +154,21 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.MSRibbon
         /// </summary>
         private static void OnCommandPropertyChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs args)
         {
-            var colorGallery = dependencyObject as ColorSelectionMenuButton;
-            if (colorGallery == null)
+            var colorSelectionMenuButton = dependencyObject as ColorSelectionMenuButton;
+            if (colorSelectionMenuButton == null)
             {
                 return;
             }
 
             // A command set before the template parts exist is not forwarded to the gallery.
-            if (colorGallery.colorGallery == null)
+            if (colorSelectionMenuButton.colorGallery == null)
             {
                 return;
             }
 
             var command = args.NewValue as System.Windows.Input.ICommand;
 
-            colorGallery.colorGallery.Command = command;
+            colorSelectionMenuButton.colorGallery.Command = command;
         }
 
         public static readonly DependencyProperty ShowAutomaticColorProperty = DependencyProperty.Register(
