@@ -51,7 +51,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
                 uiCustomControlHostPlaceHolder.Children.Clear();
 
             UICustomControlHost = uiCustomControlHost;
-            uiCustomControlHostPlaceHolder.Children.Add((UIElement)UICustomControlHost);
+            uiCustomControlHostPlaceHolder.Children.Add(UICustomControlHost);
             UICustomControlHost.CustomControl.AdditionalFilterViewChanged += OnAdditionalFilterViewChanged;
         }
 

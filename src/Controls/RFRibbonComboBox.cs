@@ -159,7 +159,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls
                     }
                     break;
                 case Key.Space:
-                    newText += Convert.ToString(" ");
+                    newText += " ";
                     break;
                 default:
                     // Letter and digit virtual-key codes equal their uppercase characters, and
