@@ -209,8 +209,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
             // nothing is cleared.
             if (_parent != null && _parent.IsAlive)
             {
-                var girallaryButton = (_parent.Target as IRFToolGalleryButton);
-                if (girallaryButton != null) girallaryButton.ClearSelection();
+                var galleryButton = (_parent.Target as IRFToolGalleryButton);
+                if (galleryButton != null) galleryButton.ClearSelection();
             }
         }
 
