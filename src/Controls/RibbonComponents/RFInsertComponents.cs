@@ -248,7 +248,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
             var customWatermarkMenu = new Fluent.MenuItem
             {
                 Header = "Custom Watermark",
-                Icon = GetCustomRemoveWatermarkImageSource(),
+                Icon = GetCustomWatermarkImageSource(),
                 CommandParameter = new WatermarkGallaryItem { WatermarkType = RFPageWatermarkType.UserDefined }
             };
             customWatermarkMenu.SetValue(Fluent.KeyTip.KeysProperty, "C");
@@ -365,7 +365,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
             return img;
         }
 
-        private static System.Windows.Media.ImageSource GetCustomRemoveWatermarkImageSource()
+        private static System.Windows.Media.ImageSource GetCustomWatermarkImageSource()
         {
             var bitmapImage = new System.Windows.Media.Imaging.BitmapImage();
             bitmapImage.BeginInit();
