@@ -44,7 +44,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
 
             // Loaded can fire more than once; the flag below makes sure the Closing handler is
             // attached only once.
-            this.Loaded += RFShapesDropDownGalleryButton_Loaded;
+            this.Loaded += RFDropDownGalleryButton_Loaded;
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
         /// </summary>
         /// <param name="sender">Object sender.</param>
         /// <param name="e">Event handler.</param>
-        private void RFShapesDropDownGalleryButton_Loaded(object sender, System.Windows.RoutedEventArgs e)
+        private void RFDropDownGalleryButton_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
             if (!this._hasWindowFound)
             {
