@@ -73,27 +73,27 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
         private void OnPageSizeSpinnerValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             // Without a PageSetupInfo data context, spinner changes are ignored.
-            var wizardService = DataContext as PageSetupInfo;
-            if (wizardService == null) return;
+            var pageSetupInfo = DataContext as PageSetupInfo;
+            if (pageSetupInfo == null) return;
             if (sender == (spnWidth))
             {
-                wizardService.PageWidth = e.NewValue;
+                pageSetupInfo.PageWidth = e.NewValue;
             }
             else if (sender == (spnHeight))
             {
-                wizardService.PageHeight = e.NewValue;
+                pageSetupInfo.PageHeight = e.NewValue;
             }
 
             // Width and height are stored above even while suppressed, so the model always follows
             // the spinners; only the combo lookup is skipped.
             if (!_supressValueChangeEvent)
             {
-                if (wizardService.PageWidth != null)
+                if (pageSetupInfo.PageWidth != null)
                 {
-                    if (wizardService.PageHeight != null)
+                    if (pageSetupInfo.PageHeight != null)
                     {
-                        double pWidth = wizardService.PageWidth.Value;
-                        double pHeight = wizardService.PageHeight.Value;
+                        double pWidth = pageSetupInfo.PageWidth.Value;
+                        double pHeight = pageSetupInfo.PageHeight.Value;
                         var size = new Size(pWidth, pHeight);
 
                         // Spinner values are in centimetres, so the size is converted from a
@@ -113,23 +113,23 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
         private void OnMarginSpinnerValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             // Each margin spinner writes only its own side of the margins.
-            var wizardService = DataContext as PageSetupInfo;
-            if (wizardService == null) return;
+            var pageSetupInfo = DataContext as PageSetupInfo;
+            if (pageSetupInfo == null) return;
             if (sender == (spnTopMargin))
             {
-                wizardService.TopMargin = e.NewValue;
+                pageSetupInfo.TopMargin = e.NewValue;
             }
             else if (sender == (spnLeftMargin))
             {
-                wizardService.LeftMargin = e.NewValue;
+                pageSetupInfo.LeftMargin = e.NewValue;
             }
             else if (sender == (spnRightMargin))
             {
-                wizardService.RightMargin = e.NewValue;
+                pageSetupInfo.RightMargin = e.NewValue;
             }
             else if (sender == (spnBottomMargin))
             {
-                wizardService.BottomMargin = e.NewValue;
+                pageSetupInfo.BottomMargin = e.NewValue;
             }
         }
 
