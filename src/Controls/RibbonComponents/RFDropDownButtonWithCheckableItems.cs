@@ -180,7 +180,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
 
                     item.Margin = new Thickness(2);
                     
-                    PART_stackPanel.Children.Add(item as UIElement);
+                    PART_stackPanel.Children.Add(item);
                 }
             }
         }

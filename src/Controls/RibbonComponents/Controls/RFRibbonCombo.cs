@@ -221,7 +221,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Contr
 
 				if (Command != null && !String.IsNullOrEmpty(Text))
 				{
-					var parameter = CommandParameter ?? (object)Text;
+					var parameter = CommandParameter ?? Text;
 					Command.Execute(parameter);
 
 					// Only text that was sent to the command becomes the fallback for a later
