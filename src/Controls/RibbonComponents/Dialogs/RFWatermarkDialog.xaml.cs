@@ -215,8 +215,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
                         double opacity = sldTextOpacity.Value;
                         RFTextWatermark textWm = new RFTextWatermark();
 
-                        string textWatermarkText = cmbText_text.Text;
-                        textWm.Text = textWatermarkText;
+                        textWm.Text = cmbText_text.Text;
                         textWm.Opacity = opacity;
                         if (cmbText_Font.SelectedItem != null)
                         {
@@ -336,8 +335,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
                         double opacity = sldTextOpacity.Value;
                         RFTextWatermark textWm = new RFTextWatermark();
 
-                        string textWatermarkText = cmbText_text.Text;
-                        textWm.Text = textWatermarkText;
+                        textWm.Text = cmbText_text.Text;
                         textWm.Opacity = opacity;
                         if (cmbText_Font.SelectedItem != null)
                         {
