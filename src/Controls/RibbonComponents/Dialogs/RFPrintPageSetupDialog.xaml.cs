@@ -75,11 +75,11 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
             // Without a PageSetupInfo data context, spinner changes are ignored.
             var pageSetupInfo = DataContext as PageSetupInfo;
             if (pageSetupInfo == null) return;
-            if (sender == (spnWidth))
+            if (sender == spnWidth)
             {
                 pageSetupInfo.PageWidth = e.NewValue;
             }
-            else if (sender == (spnHeight))
+            else if (sender == spnHeight)
             {
                 pageSetupInfo.PageHeight = e.NewValue;
             }
@@ -115,19 +115,19 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
             // Each margin spinner writes only its own side of the margins.
             var pageSetupInfo = DataContext as PageSetupInfo;
             if (pageSetupInfo == null) return;
-            if (sender == (spnTopMargin))
+            if (sender == spnTopMargin)
             {
                 pageSetupInfo.TopMargin = e.NewValue;
             }
-            else if (sender == (spnLeftMargin))
+            else if (sender == spnLeftMargin)
             {
                 pageSetupInfo.LeftMargin = e.NewValue;
             }
-            else if (sender == (spnRightMargin))
+            else if (sender == spnRightMargin)
             {
                 pageSetupInfo.RightMargin = e.NewValue;
             }
-            else if (sender == (spnBottomMargin))
+            else if (sender == spnBottomMargin)
             {
                 pageSetupInfo.BottomMargin = e.NewValue;
             }

@@ -235,7 +235,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
                         }
                         // IsChecked is a nullable bool; .Value assumes it is never null, which
                         // holds while the radio button stays two-state.
-                        textWm.IsDiagonal = (rdIsDiagonal.IsChecked.Value);
+                        textWm.IsDiagonal = rdIsDiagonal.IsChecked.Value;
 
                         wm = textWm;
                         break;
@@ -356,7 +356,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
                         {
                             textWm.TextColor = (cmbText_FontColor.SelectedItem as ComboBoxItem).Tag as Brush;
                         }
-                        textWm.IsDiagonal = (rdIsDiagonal.IsChecked.Value);
+                        textWm.IsDiagonal = rdIsDiagonal.IsChecked.Value;
 
                         wm = textWm;
                         break;
