@@ -146,10 +146,10 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
             {
                 // Convert.ToInt32 rounds, so 1.5 becomes 2 and fails the equality check, while 2.0
                 // passes.
-                if (Convert.ToDouble(Convert.ToInt32(SmallStep)) != Convert.ToDouble(SmallStep))
+                if (Convert.ToInt32(SmallStep) != SmallStep)
                     throw new InvalidDataException("Integer type value is required for SmallStep");
 
-                if (Convert.ToDouble(Convert.ToInt32(Step)) != Convert.ToDouble(Step))
+                if (Convert.ToInt32(Step) != Step)
                     throw new InvalidDataException("Integer type value is required for Step");
             }
 
