@@ -532,10 +532,6 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
         [Description("14 x 17")]
         NorthAmerica14x17,
 
-        /// <summary>
-        /// Last entry; a new member added after it gets the next numeric value without shifting
-        /// existing ones.
-        /// </summary>
         [Description("Business card")]
         BusinessCard,
 
