@@ -209,8 +209,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
             // nothing is cleared.
             if (_parent != null && _parent.IsAlive)
             {
-                var girallaryButton = (_parent.Target as IRFToolGalleryButton);
-                if (girallaryButton != null) girallaryButton.ClearSelection();
+                var galleryButton = (_parent.Target as IRFToolGalleryButton);
+                if (galleryButton != null) galleryButton.ClearSelection();
             }
         }
 
@@ -248,7 +248,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
             var customWatermarkMenu = new Fluent.MenuItem
             {
                 Header = "Custom Watermark",
-                Icon = GetCustomRemoveWatermarkImageSource(),
+                Icon = GetCustomWatermarkImageSource(),
                 CommandParameter = new WatermarkGallaryItem { WatermarkType = RFPageWatermarkType.UserDefined }
             };
             customWatermarkMenu.SetValue(Fluent.KeyTip.KeysProperty, "C");
@@ -365,7 +365,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents
             return img;
         }
 
-        private static System.Windows.Media.ImageSource GetCustomRemoveWatermarkImageSource()
+        private static System.Windows.Media.ImageSource GetCustomWatermarkImageSource()
         {
             var bitmapImage = new System.Windows.Media.Imaging.BitmapImage();
             bitmapImage.BeginInit();

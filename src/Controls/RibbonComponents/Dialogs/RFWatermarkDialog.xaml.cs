@@ -215,8 +215,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
                         double opacity = sldTextOpacity.Value;
                         RFTextWatermark textWm = new RFTextWatermark();
 
-                        string textWatermarkText = cmbText_text.Text;
-                        textWm.Text = textWatermarkText;
+                        textWm.Text = cmbText_text.Text;
                         textWm.Opacity = opacity;
                         if (cmbText_Font.SelectedItem != null)
                         {
@@ -236,7 +235,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
                         }
                         // IsChecked is a nullable bool; .Value assumes it is never null, which
                         // holds while the radio button stays two-state.
-                        textWm.IsDiagonal = (rdIsDiagonal.IsChecked.Value);
+                        textWm.IsDiagonal = rdIsDiagonal.IsChecked.Value;
 
                         wm = textWm;
                         break;
@@ -336,8 +335,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
                         double opacity = sldTextOpacity.Value;
                         RFTextWatermark textWm = new RFTextWatermark();
 
-                        string textWatermarkText = cmbText_text.Text;
-                        textWm.Text = textWatermarkText;
+                        textWm.Text = cmbText_text.Text;
                         textWm.Opacity = opacity;
                         if (cmbText_Font.SelectedItem != null)
                         {
@@ -358,7 +356,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents.Dialo
                         {
                             textWm.TextColor = (cmbText_FontColor.SelectedItem as ComboBoxItem).Tag as Brush;
                         }
-                        textWm.IsDiagonal = (rdIsDiagonal.IsChecked.Value);
+                        textWm.IsDiagonal = rdIsDiagonal.IsChecked.Value;
 
                         wm = textWm;
                         break;
