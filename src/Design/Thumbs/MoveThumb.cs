@@ -34,7 +34,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
 
         #endregion        
 
-        private bool _fix8799;
+        private bool _canvasFittedToForm;
         private bool? _isForm;
         private Window _window;
         private ComponentSelectionService _selectionService;
@@ -423,7 +423,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                                 // HeaderedContentControl, the canvas is stretched to the content
                                 // height before the first vertical move. Without it, a canvas
                                 // shorter than the form would stop downward moves early.
-                                if (IsForm && _fix8799 == false)
+                                if (IsForm && _canvasFittedToForm == false)
                                 {
                                     if (designerCanvas.Parent is HeaderedContentControl)
                                     {
@@ -435,7 +435,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                                             designerCanvas.Height = contentHeight;
                                         }
 
-                                        _fix8799 = true;
+                                        _canvasFittedToForm = true;
                                     }
                                     
                                    
