@@ -119,13 +119,13 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Services
         {
             // The view's own commands are blocked while handlers run, so selection handlers cannot
             // trigger ribbon commands. Unblock is skipped if a handler throws.
-            var _ = RFView != null ? RFView.GetService( typeof( IRFCommandService ) ) as IRFCommandService : null;
-            if ( _ != null ) _.Block();
+            var commandService = RFView != null ? RFView.GetService( typeof( IRFCommandService ) ) as IRFCommandService : null;
+            if ( commandService != null ) commandService.Block();
             if ( SelectionChanged != null )
             {
                 SelectionChanged( this , EventArgs.Empty );
             }
-            if ( _ != null ) _.Unblock();
+            if ( commandService != null ) commandService.Unblock();
         }
 
         #endregion
