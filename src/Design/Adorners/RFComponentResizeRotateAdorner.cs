@@ -31,7 +31,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Adorners
         {
             // Without a move box the rotating chrome is used; with one, the no-rotate variant,
             // which the field type still holds since it derives from the rotating chrome.
-            _chrome = !useMoveBox ? new ComponentResizeRotateChrome { DataContext = AdornedElement } : (ComponentResizeRotateChrome)new ComponentResizeNoRotateChrome { DataContext = AdornedElement };
+            _chrome = !useMoveBox ? new ComponentResizeRotateChrome { DataContext = AdornedElement } : new ComponentResizeNoRotateChrome { DataContext = AdornedElement };
             Visuals.Add(_chrome);
 
             // A move box is a separate small handle; otherwise the thumb covers the whole

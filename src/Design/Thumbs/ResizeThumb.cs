@@ -10,7 +10,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using VALNEVIK.Brivodex.RF.API.Core.Exceptions;
 using VALNEVIK.Brivodex.RF.API.Core.Presentation.Components;
-using VALNEVIK.Brivodex.RF.API.Core.Services;
 using VALNEVIK.Brivodex.RF.API.Undo;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Design.Adorners;
@@ -461,7 +460,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                         }
                         }).ToList();
             ResizeObjectList.Clear();
-            ((IRFService)ParentCanvas.SelectionService).WorkSpaceViewModel.UndoMgr.CreateSimpleUndoList(UndoModes.FormDesigner,undoaction);
+            ParentCanvas.SelectionService.WorkSpaceViewModel.UndoMgr.CreateSimpleUndoList(UndoModes.FormDesigner,undoaction);
             }
 
         #endregion

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using VALNEVIK.Brivodex.RF.API.Core.Exceptions;
 using VALNEVIK.Brivodex.RF.API.Core.Presentation.Components;
-using VALNEVIK.Brivodex.RF.API.Core.Services;
 using VALNEVIK.Brivodex.RF.API.FormTemplates.Views;
 using VALNEVIK.Brivodex.RF.API.Undo;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Utils;
@@ -346,7 +345,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                     });
                 }
             }
-            ((IRFService)ParentCanvas.SelectionService).WorkSpaceViewModel.UndoMgr.CreateSimpleUndoList(UndoModes.FormDesigner,undoAction);
+            ParentCanvas.SelectionService.WorkSpaceViewModel.UndoMgr.CreateSimpleUndoList(UndoModes.FormDesigner,undoAction);
         }
         #endregion
     }
