@@ -284,9 +284,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                             AdornerLayer adLayer = AdornerLayer.GetAdornerLayer(_rfDesignerCanvas);
                             if (adLayer != null && fe is IDesignComponent)
                             {
-                                var rotatetAdorner = new ComponentSizeAdorner(fe as IDesignComponent);
-                                _adorners.Add(rotatetAdorner);
-                                adLayer.Add(rotatetAdorner);
+                                var sizeAdorner = new ComponentSizeAdorner(fe as IDesignComponent);
+                                _adorners.Add(sizeAdorner);
+                                adLayer.Add(sizeAdorner);
                             }
                         }
                     }
@@ -424,9 +424,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                     AdornerLayer adLayer = AdornerLayer.GetAdornerLayer(_rfDesignerCanvas);
                     if (adLayer != null)
                     {
-                        foreach (Adorner rotateAdorner in _adorners)
+                        foreach (Adorner sizeAdorner in _adorners)
                         {
-                            adLayer.Remove(rotateAdorner);
+                            adLayer.Remove(sizeAdorner);
                         }
                         _adorners.Clear();
                     }
