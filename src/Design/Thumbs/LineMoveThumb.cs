@@ -86,8 +86,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                         }
                     case System.Windows.Input.ModifierKeys.Control:
                         {
-                            double smallChangeInPx = changeInPx * 2;
-                            MoveControl(e.Key, smallChangeInPx);
+                            double largeChangeInPx = changeInPx * 2;
+                            MoveControl(e.Key, largeChangeInPx);
                         }
                         break;
                 }

@@ -242,8 +242,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                         break;
 
                     case ModifierKeys.Control:
-                        var fastModeMultiplier = changeInPx * 2;
-                        MoveControl(e.Key, fastModeMultiplier);
+                        var largeChangeInPx = changeInPx * 2;
+                        MoveControl(e.Key, largeChangeInPx);
                         break;
                 }
             }
