@@ -310,8 +310,6 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
         }
 
        [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
-       [SuppressMessage("Microsoft.Design", "CA1031")]
-       [SuppressMessage("Microsoft.Design", "CA1031")]
         private void MoveThumbDragDelta(object sender, DragDeltaEventArgs e)
         {
            
