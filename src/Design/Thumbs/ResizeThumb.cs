@@ -10,7 +10,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using VALNEVIK.Brivodex.RF.API.Core.Exceptions;
 using VALNEVIK.Brivodex.RF.API.Core.Presentation.Components;
-using VALNEVIK.Brivodex.RF.API.Core.Services;
 using VALNEVIK.Brivodex.RF.API.Undo;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Controls.RibbonComponents;
 using VALNEVIK.Brivodex.RF.Core.Presentation.Design.Adorners;
@@ -285,9 +284,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                             AdornerLayer adLayer = AdornerLayer.GetAdornerLayer(_rfDesignerCanvas);
                             if (adLayer != null && fe is IDesignComponent)
                             {
-                                var rotatetAdorner = new ComponentSizeAdorner(fe as IDesignComponent);
-                                _adorners.Add(rotatetAdorner);
-                                adLayer.Add(rotatetAdorner);
+                                var sizeAdorner = new ComponentSizeAdorner(fe as IDesignComponent);
+                                _adorners.Add(sizeAdorner);
+                                adLayer.Add(sizeAdorner);
                             }
                         }
                     }
@@ -425,9 +424,9 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                     AdornerLayer adLayer = AdornerLayer.GetAdornerLayer(_rfDesignerCanvas);
                     if (adLayer != null)
                     {
-                        foreach (Adorner rotateAdorner in _adorners)
+                        foreach (Adorner sizeAdorner in _adorners)
                         {
-                            adLayer.Remove(rotateAdorner);
+                            adLayer.Remove(sizeAdorner);
                         }
                         _adorners.Clear();
                     }
@@ -461,7 +460,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Design.Thumbs
                         }
                         }).ToList();
             ResizeObjectList.Clear();
-            ((IRFService)ParentCanvas.SelectionService).WorkSpaceViewModel.UndoMgr.CreateSimpleUndoList(UndoModes.FormDesigner,undoaction);
+            ParentCanvas.SelectionService.WorkSpaceViewModel.UndoMgr.CreateSimpleUndoList(UndoModes.FormDesigner,undoaction);
             }
 
         #endregion
