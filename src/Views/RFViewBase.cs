@@ -51,6 +51,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
         public static DependencyProperty ModeProperty = DependencyProperty.Register("Mode", typeof(ViewMode), typeof(RFViewBase), new FrameworkPropertyMetadata(ViewMode.View, OnModeChanged, OnCoerceMode));
 
         private const double MinimumBodyHeight = 100d;
+        private const double MaximumInsertedImageSize = 100d;
         
 
         #region Design Command handlers
@@ -1938,13 +1939,13 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
             // Images larger than 100 px in either direction are scaled to fit a 100 px box and
             // keep their aspect ratio; smaller ones keep their size. Example: 400x200 has ratio 2
             // and becomes 100x50; 50x300 has ratio about 0.167 and becomes about 16.7x100.
-            if (originalWidth > MinimumBodyHeight || originalHeight > MinimumBodyHeight)
+            if (originalWidth > MaximumInsertedImageSize || originalHeight > MaximumInsertedImageSize)
             {
                 double iratio = originalWidth / originalHeight;
                 if (iratio >= 1)
-                    defaultSize = new Size(MinimumBodyHeight, MinimumBodyHeight / iratio);
+                    defaultSize = new Size(MaximumInsertedImageSize, MaximumInsertedImageSize / iratio);
                 else
-                    defaultSize = new Size(MinimumBodyHeight * iratio, MinimumBodyHeight);
+                    defaultSize = new Size(MaximumInsertedImageSize * iratio, MaximumInsertedImageSize);
             }
             return defaultSize;
         }
