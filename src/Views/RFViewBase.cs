@@ -2318,7 +2318,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
 
                 // The header may not grow past the view height minus the footer and 100 px.
                 // Example: a 1000 px view with a 150 px footer allows at most 750.
-                if (currHeight > (vsHeight - (fcHeight + 100)))
+                if (currHeight > (vsHeight - (fcHeight + MinimumBodyHeight)))
                     vertChange = false;
 
                 if ((currHeight > 0) & vertChange)
@@ -2355,7 +2355,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
                 double hcHeight = double.IsNaN(HeaderAreaContainer.Height) ? HeaderAreaContainer.ActualHeight : HeaderAreaContainer.Height;
 
                 // The footer may not grow past the view height minus the header and 100 px.
-                if (currHeight > (vsHeight - (hcHeight + 100)))
+                if (currHeight > (vsHeight - (hcHeight + MinimumBodyHeight)))
                     vertChange = false;
 
                 if ((currHeight > 0) & vertChange)
