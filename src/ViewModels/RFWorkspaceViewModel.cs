@@ -12,6 +12,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.ViewModels
     using VALNEVIK.Brivodex.RF.API.Core.ViewModels;
     using VALNEVIK.Brivodex.RF.API.Core.Views;
     using VALNEVIK.Brivodex.RF.API.Undo;
+    using VALNEVIK.Brivodex.RF.Core.Presentation.Documents;
     using VALNEVIK.Brivodex.RF.Core.Presentation.Serialization;
     using VALNEVIK.Brivodex.RF.Core.Presentation.Services;
     using VALNEVIK.Brivodex.RF.Core.Presentation.Views;
@@ -522,11 +523,11 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.ViewModels
         /// <summary>
         /// 100 means unscaled; any other value, e.g. 90, counts as scaling.
         /// </summary>
-        protected bool HasScaling { get { return this.PrintingScalePercentage != 100; } }
+        protected bool HasScaling { get { return this.PrintingScalePercentage != Scaling.Normal; } }
 
         public event EventHandler<RFPrintingScalePercentageEventArgs> PrintingScalePercentageChanged;
 
-        int _PrintingScalePercentage = 100;
+        int _PrintingScalePercentage = Scaling.Normal;
         #endregion Printing
 
         #region Delegates
