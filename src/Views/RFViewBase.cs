@@ -1696,7 +1696,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
         /// <returns>The watermark selected by the user.</returns>
         RFWatermark ShowCustomWatermarkDialog()
         {
-            RFWatermarkDialog dlg = new RFWatermarkDialog(this.CommandService as IRFCommandService,
+            RFWatermarkDialog dlg = new RFWatermarkDialog(this.CommandService,
                                         this.Watermark);
             Window w = Window.GetWindow(this);
             // The dialog is owned by the view's window, which may be null when the view is not

@@ -200,9 +200,8 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Windows
             else
             {
                 // Any other element gets a plain RibbonToolTip without an image.
-                var brivodexRibbonControl = (FrameworkElement)dObj;
                 var toolTip = new RibbonToolTip { Title = hoverHelp.Title, Description = hoverHelp.Tooltip };
-                brivodexRibbonControl.ToolTip = toolTip;
+                uiElment.ToolTip = toolTip;
             }
 
         }

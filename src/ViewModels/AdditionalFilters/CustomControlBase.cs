@@ -213,7 +213,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.ViewModels.AdditionalFilters
 
                 window.Close();
 
-                filterSetControlList.Add((IFilterSetControl)sflWindow);
+                filterSetControlList.Add(sflWindow);
                 isNew = true;
 
                 object SflButtonsBar = ((FrameworkElement)newContent).FindName(UiNameSflButtonsBar);
