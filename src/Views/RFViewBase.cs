@@ -2377,15 +2377,15 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
                 // The body is treated as full when the bottom of its lowest-topped child is past
                 // the body height minus 25. Example: a 500 px body gives a limit of 475, and a
                 // child at top 400 that is 100 high ends at 500, so resizing is not allowed.
-                var elem = this.BodyAreaContainer.ActualHeight - 25;
+                var bottomLimit = this.BodyAreaContainer.ActualHeight - 25;
                 if (this.BodyItems.Count > 0)
                 {
-                    var lastFocusedControl = this.BodyItems.OfType<FrameworkElement>().OrderByDescending(e => e.Margin.Top).Take(1).SingleOrDefault();
+                    var lastControl = this.BodyItems.OfType<FrameworkElement>().OrderByDescending(e => e.Margin.Top).Take(1).SingleOrDefault();
 
-                    if (lastFocusedControl != null)
+                    if (lastControl != null)
                     {
-                        var lastEleHeight = lastFocusedControl.Margin.Top + lastFocusedControl.ActualHeight;
-                        if (elem < lastEleHeight)
+                        var lastEleHeight = lastControl.Margin.Top + lastControl.ActualHeight;
+                        if (bottomLimit < lastEleHeight)
                             return false;
                     }
                 }
