@@ -51,6 +51,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
         public static DependencyProperty ModeProperty = DependencyProperty.Register("Mode", typeof(ViewMode), typeof(RFViewBase), new FrameworkPropertyMetadata(ViewMode.View, OnModeChanged, OnCoerceMode));
 
         private const double MinimumBodyHeight = 100d;
+        private const double MaximumInsertedImageSize = 100d;
         
 
         #region Design Command handlers
@@ -1695,7 +1696,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
         /// <returns>The watermark selected by the user.</returns>
         RFWatermark ShowCustomWatermarkDialog()
         {
-            RFWatermarkDialog dlg = new RFWatermarkDialog(this.CommandService as IRFCommandService,
+            RFWatermarkDialog dlg = new RFWatermarkDialog(this.CommandService,
                                         this.Watermark);
             Window w = Window.GetWindow(this);
             // The dialog is owned by the view's window, which may be null when the view is not
@@ -1938,13 +1939,13 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
             // Images larger than 100 px in either direction are scaled to fit a 100 px box and
             // keep their aspect ratio; smaller ones keep their size. Example: 400x200 has ratio 2
             // and becomes 100x50; 50x300 has ratio about 0.167 and becomes about 16.7x100.
-            if (originalWidth > MinimumBodyHeight || originalHeight > MinimumBodyHeight)
+            if (originalWidth > MaximumInsertedImageSize || originalHeight > MaximumInsertedImageSize)
             {
                 double iratio = originalWidth / originalHeight;
                 if (iratio >= 1)
-                    defaultSize = new Size(MinimumBodyHeight, MinimumBodyHeight / iratio);
+                    defaultSize = new Size(MaximumInsertedImageSize, MaximumInsertedImageSize / iratio);
                 else
-                    defaultSize = new Size(MinimumBodyHeight * iratio, MinimumBodyHeight);
+                    defaultSize = new Size(MaximumInsertedImageSize * iratio, MaximumInsertedImageSize);
             }
             return defaultSize;
         }
@@ -2317,7 +2318,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
 
                 // The header may not grow past the view height minus the footer and 100 px.
                 // Example: a 1000 px view with a 150 px footer allows at most 750.
-                if (currHeight > (vsHeight - (fcHeight + 100)))
+                if (currHeight > (vsHeight - (fcHeight + MinimumBodyHeight)))
                     vertChange = false;
 
                 if ((currHeight > 0) & vertChange)
@@ -2354,7 +2355,7 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
                 double hcHeight = double.IsNaN(HeaderAreaContainer.Height) ? HeaderAreaContainer.ActualHeight : HeaderAreaContainer.Height;
 
                 // The footer may not grow past the view height minus the header and 100 px.
-                if (currHeight > (vsHeight - (hcHeight + 100)))
+                if (currHeight > (vsHeight - (hcHeight + MinimumBodyHeight)))
                     vertChange = false;
 
                 if ((currHeight > 0) & vertChange)
@@ -2376,15 +2377,15 @@ namespace VALNEVIK.Brivodex.RF.Core.Presentation.Views
                 // The body is treated as full when the bottom of its lowest-topped child is past
                 // the body height minus 25. Example: a 500 px body gives a limit of 475, and a
                 // child at top 400 that is 100 high ends at 500, so resizing is not allowed.
-                var elem = this.BodyAreaContainer.ActualHeight - 25;
+                var bottomLimit = this.BodyAreaContainer.ActualHeight - 25;
                 if (this.BodyItems.Count > 0)
                 {
-                    var lastFocusedControl = this.BodyItems.OfType<FrameworkElement>().OrderByDescending(e => e.Margin.Top).Take(1).SingleOrDefault();
+                    var lastControl = this.BodyItems.OfType<FrameworkElement>().OrderByDescending(e => e.Margin.Top).Take(1).SingleOrDefault();
 
-                    if (lastFocusedControl != null)
+                    if (lastControl != null)
                     {
-                        var lastEleHeight = lastFocusedControl.Margin.Top + lastFocusedControl.ActualHeight;
-                        if (elem < lastEleHeight)
+                        var lastEleHeight = lastControl.Margin.Top + lastControl.ActualHeight;
+                        if (bottomLimit < lastEleHeight)
                             return false;
                     }
                 }
